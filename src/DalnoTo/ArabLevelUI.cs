@@ -178,9 +178,9 @@ namespace DalnoTo
                 return;
             }
 
-            m_fArabMinorValue = OldLevelCommonFunc.GetMinorValue();
-            m_fArabMajorValue = OldLevelCommonFunc.GetMajorValue();
-            m_fArabGrandValue = OldLevelCommonFunc.GetGrandValue();
+            m_fArabMinorValue = (float)OldLevelCommonFunc.GetMinorValue();
+            m_fArabMajorValue = (float)OldLevelCommonFunc.GetMajorValue();
+            m_fArabGrandValue = (float)OldLevelCommonFunc.GetGrandValue();
 
             // The label shows only the base amount at first, then moves toward the saved accrued
             // amount through the delta.
@@ -219,9 +219,9 @@ namespace DalnoTo
             // nothing is saved.
             if (false == bSimulationFlag)
             {
-                m_fArabMinorValue = OldLevelCommonFunc.GetMinorValue();
-                m_fArabMajorValue = OldLevelCommonFunc.GetMajorValue();
-                m_fArabGrandValue = OldLevelCommonFunc.GetGrandValue();
+                m_fArabMinorValue = (float)OldLevelCommonFunc.GetMinorValue();
+                m_fArabMajorValue = (float)OldLevelCommonFunc.GetMajorValue();
+                m_fArabGrandValue = (float)OldLevelCommonFunc.GetGrandValue();
             }
 
             int nTotalBetLocal = SceneSlotGame.instance.m_nTotalBet;
@@ -331,9 +331,9 @@ namespace DalnoTo
         /// </summary>
         public void resetArabJackpotParam()
         {
-            m_fArabMinorValue = OldLevelCommonFunc.GetMinorValue();
-            m_fArabMajorValue = OldLevelCommonFunc.GetMajorValue();
-            m_fArabGrandValue = OldLevelCommonFunc.GetGrandValue();
+            m_fArabMinorValue = (float)OldLevelCommonFunc.GetMinorValue();
+            m_fArabMajorValue = (float)OldLevelCommonFunc.GetMajorValue();
+            m_fArabGrandValue = (float)OldLevelCommonFunc.GetGrandValue();
 
 
             // The last entry of the bet list is taken as the max bet, so the list must be

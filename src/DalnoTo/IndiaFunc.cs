@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DataStruct;
-using DataDefine;
-using VIPLevelTable;
 
 namespace DalnoTo
 {

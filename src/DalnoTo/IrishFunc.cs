@@ -1,10 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DataStruct;
-using DataDefine;
-using VIPLevelTable;
-using CustomLog;
 
 namespace DalnoTo
 {

@@ -283,7 +283,7 @@ public class OceanLevelUI : MonoBehaviour
 
         if (m_slotsGame.SpinEndCallback != null)
         {
-            m_slotsGame.SpinEndCallback();
+            m_slotsGame.SpinEndCallback.Invoke();
         }
 
     }

@@ -1879,7 +1879,7 @@ namespace DalnoTo
                 }
                 else
                 {
-                    fRt = OldLevelAudioManager.HandleAllReelStopAudioBaseGame(fGameWin);
+                    fRt = OldLevelAudioManager.HandleAllReelStopAudioBaseGame(fGameWin, false);
                 }
             }
 

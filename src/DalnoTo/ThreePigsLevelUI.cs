@@ -84,7 +84,7 @@ namespace DalnoTo {
                     || (SlotsGame.instance.SplashCount[8] == 1);
 
                 if (!(isOneScatter || isTwoScatter)) {
-                    SceneSlotGame.instance.AllReelStopAudioHandle();
+                    SceneSlotGame.instance.AllReelStopAudioHandle(true);
                 }
 
                 if (!isOneScatter && isTwoScatter) {

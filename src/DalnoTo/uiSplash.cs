@@ -156,7 +156,7 @@ namespace DalnoTo
             {
 
                 SceneSlotGame.instance.UpdateUI();
-                OldLevelCommonFunc.updateCoinCountInUi();
+                OldLevelCommonFunc.updateCoinCountInUi(0);
                 resetJackPotUI(SlotsGame.instance.gameResult);
                 // Snaps the shared win counter to the final game win, so no count-up is left
                 // running after the splash closes.
@@ -380,7 +380,7 @@ namespace DalnoTo
                 {
                     //直接跳转到当前状态，不考虑 delaytime时间了
                     //对于新机制来说需要测试
-                    SceneSlotGame.instance.AllReelStopAudioHandle();
+                    SceneSlotGame.instance.AllReelStopAudioHandle(true);
 
                     // The button callback fires only when no other splash is queued and no free
                     // spins were won. Otherwise the next popup would be left waiting.
@@ -395,7 +395,7 @@ namespace DalnoTo
                         SceneSlotGame.instance.m_ButtonStatusCallback.Invoke(1);
                     }
 
-                    bool bInfreespin = SlotsGame.instance.gameResult.InFreeSpin();
+                    bInfreespin = SlotsGame.instance.gameResult.InFreeSpin();
 
                     // Always true inside this branch. The rating prompt is only allowed outside
                     // free spins.
@@ -507,7 +507,7 @@ namespace DalnoTo
             // tip.
             if (bHasShowRateUI && bShowTip)
             {
-                OldLevelCommonFunc.RateCreateAndShow();
+                OldLevelCommonFunc.RateCreateAndShow(null);
             }
 
         }

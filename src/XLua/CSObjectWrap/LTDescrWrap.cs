@@ -7,6 +7,117 @@ namespace XLua.CSObjectWrap
 {
     public partial class LTDescrWrap
     {
+        public static void __Register(System.IntPtr L)
+        {
+            ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
+            Type type = typeof(LTDescr);
+            Utils.BeginObjectRegister(type, L, translator, 0, 84, 0, 0, -1);
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "updateNow", new XLua.LuaDLL.lua_CSFunction(_m_updateNow));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "updateInternal", new XLua.LuaDLL.lua_CSFunction(_m_updateInternal));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "callOnCompletes", new XLua.LuaDLL.lua_CSFunction(_m_callOnCompletes));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setFromColor", new XLua.LuaDLL.lua_CSFunction(_m_setFromColor));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "pause", new XLua.LuaDLL.lua_CSFunction(_m_pause));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "resume", new XLua.LuaDLL.lua_CSFunction(_m_resume));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setAxis", new XLua.LuaDLL.lua_CSFunction(_m_setAxis));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setDelay", new XLua.LuaDLL.lua_CSFunction(_m_setDelay));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEase", new XLua.LuaDLL.lua_CSFunction(_m_setEase));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseLinear", new XLua.LuaDLL.lua_CSFunction(_m_setEaseLinear));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseSpring", new XLua.LuaDLL.lua_CSFunction(_m_setEaseSpring));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInQuad", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInQuad));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseOutQuad", new XLua.LuaDLL.lua_CSFunction(_m_setEaseOutQuad));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInOutQuad", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInOutQuad));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInCubic", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInCubic));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseOutCubic", new XLua.LuaDLL.lua_CSFunction(_m_setEaseOutCubic));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInOutCubic", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInOutCubic));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInQuart", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInQuart));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseOutQuart", new XLua.LuaDLL.lua_CSFunction(_m_setEaseOutQuart));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInOutQuart", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInOutQuart));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInQuint", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInQuint));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseOutQuint", new XLua.LuaDLL.lua_CSFunction(_m_setEaseOutQuint));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInOutQuint", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInOutQuint));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInSine", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInSine));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseOutSine", new XLua.LuaDLL.lua_CSFunction(_m_setEaseOutSine));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInOutSine", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInOutSine));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInExpo", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInExpo));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseOutExpo", new XLua.LuaDLL.lua_CSFunction(_m_setEaseOutExpo));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInOutExpo", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInOutExpo));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInCirc", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInCirc));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseOutCirc", new XLua.LuaDLL.lua_CSFunction(_m_setEaseOutCirc));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInOutCirc", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInOutCirc));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInBounce", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInBounce));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseOutBounce", new XLua.LuaDLL.lua_CSFunction(_m_setEaseOutBounce));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInOutBounce", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInOutBounce));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInBack", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInBack));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseOutBack", new XLua.LuaDLL.lua_CSFunction(_m_setEaseOutBack));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInOutBack", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInOutBack));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInElastic", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInElastic));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseOutElastic", new XLua.LuaDLL.lua_CSFunction(_m_setEaseOutElastic));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseInOutElastic", new XLua.LuaDLL.lua_CSFunction(_m_setEaseInOutElastic));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEasePunch", new XLua.LuaDLL.lua_CSFunction(_m_setEasePunch));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setEaseShake", new XLua.LuaDLL.lua_CSFunction(_m_setEaseShake));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOvershoot", new XLua.LuaDLL.lua_CSFunction(_m_setOvershoot));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setPeriod", new XLua.LuaDLL.lua_CSFunction(_m_setPeriod));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setTo", new XLua.LuaDLL.lua_CSFunction(_m_setTo));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setFrom", new XLua.LuaDLL.lua_CSFunction(_m_setFrom));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setDiff", new XLua.LuaDLL.lua_CSFunction(_m_setDiff));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setHasInitialized", new XLua.LuaDLL.lua_CSFunction(_m_setHasInitialized));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setId", new XLua.LuaDLL.lua_CSFunction(_m_setId));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setPassed", new XLua.LuaDLL.lua_CSFunction(_m_setPassed));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setTime", new XLua.LuaDLL.lua_CSFunction(_m_setTime));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setSpeed", new XLua.LuaDLL.lua_CSFunction(_m_setSpeed));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setRepeat", new XLua.LuaDLL.lua_CSFunction(_m_setRepeat));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setLoopType", new XLua.LuaDLL.lua_CSFunction(_m_setLoopType));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setUseEstimatedTime", new XLua.LuaDLL.lua_CSFunction(_m_setUseEstimatedTime));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setIgnoreTimeScale", new XLua.LuaDLL.lua_CSFunction(_m_setIgnoreTimeScale));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setUseFrames", new XLua.LuaDLL.lua_CSFunction(_m_setUseFrames));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setUseManualTime", new XLua.LuaDLL.lua_CSFunction(_m_setUseManualTime));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setLoopCount", new XLua.LuaDLL.lua_CSFunction(_m_setLoopCount));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setLoopOnce", new XLua.LuaDLL.lua_CSFunction(_m_setLoopOnce));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setLoopClamp", new XLua.LuaDLL.lua_CSFunction(_m_setLoopClamp));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setLoopPingPong", new XLua.LuaDLL.lua_CSFunction(_m_setLoopPingPong));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOnComplete", new XLua.LuaDLL.lua_CSFunction(_m_setOnComplete));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOnCompleteParam", new XLua.LuaDLL.lua_CSFunction(_m_setOnCompleteParam));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOnUpdate", new XLua.LuaDLL.lua_CSFunction(_m_setOnUpdate));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOnUpdateRatio", new XLua.LuaDLL.lua_CSFunction(_m_setOnUpdateRatio));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOnUpdateObject", new XLua.LuaDLL.lua_CSFunction(_m_setOnUpdateObject));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOnUpdateVector2", new XLua.LuaDLL.lua_CSFunction(_m_setOnUpdateVector2));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOnUpdateVector3", new XLua.LuaDLL.lua_CSFunction(_m_setOnUpdateVector3));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOnUpdateColor", new XLua.LuaDLL.lua_CSFunction(_m_setOnUpdateColor));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOnUpdateParam", new XLua.LuaDLL.lua_CSFunction(_m_setOnUpdateParam));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOrientToPath", new XLua.LuaDLL.lua_CSFunction(_m_setOrientToPath));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOrientToPath2d", new XLua.LuaDLL.lua_CSFunction(_m_setOrientToPath2d));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setRect", new XLua.LuaDLL.lua_CSFunction(_m_setRect));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setPath", new XLua.LuaDLL.lua_CSFunction(_m_setPath));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setPoint", new XLua.LuaDLL.lua_CSFunction(_m_setPoint));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setDestroyOnComplete", new XLua.LuaDLL.lua_CSFunction(_m_setDestroyOnComplete));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setAudio", new XLua.LuaDLL.lua_CSFunction(_m_setAudio));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOnCompleteOnRepeat", new XLua.LuaDLL.lua_CSFunction(_m_setOnCompleteOnRepeat));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOnCompleteOnStart", new XLua.LuaDLL.lua_CSFunction(_m_setOnCompleteOnStart));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setSprites", new XLua.LuaDLL.lua_CSFunction(_m_setSprites));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setFrameRate", new XLua.LuaDLL.lua_CSFunction(_m_setFrameRate));
+            Utils.RegisterFunc(L, Utils.METHOD_IDX, "setOnStart", new XLua.LuaDLL.lua_CSFunction(_m_setOnStart));
+            Utils.EndObjectRegister(type, L, translator, null, null, null, null, null);
+            Utils.BeginClassRegister(type, L, new XLua.LuaDLL.lua_CSFunction(__CreateInstance), 1, 0, 0);
+            Utils.EndClassRegister(type, L, translator);
+        }
+
+        [MonoPInvokeCallbackAttribute(typeof(XLua.LuaDLL.lua_CSFunction))]
+        static int __CreateInstance(System.IntPtr L)
+        {
+            try {
+                ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
+                if (LuaAPI.lua_gettop(L) == 1)
+                {
+                    LTDescr csRet = new LTDescr();
+                    translator.Push(L, csRet);
+                    return 1;
+                }
+            } catch (System.Exception e) {
+                return LuaDLL.Lua.luaL_error(L, "c# exception:" + e);
+            }
+            return LuaDLL.Lua.luaL_error(L, "invalid arguments to LTDescr constructor!");
+        }
+
         /// <summary>
         /// The attribute lets the native Lua runtime call this static method when code is compiled
         /// ahead of time, where a managed delegate cannot be marshalled to native code without it.

@@ -1,0 +1,28 @@
+// The start: dotnet run --project Player -- <Theme> [seed]; commands come on standard input.
+using System;
+using System.IO;
+
+namespace Player
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string strRoot = Host.FindProjectRoot();
+            Host host = new Host(strRoot, Path.Combine(strRoot, "Saves"));
+            host.EnterTheme(args.Length > 0 ? args[0] : "GodOfWealth", args.Length > 1 ? int.Parse(args[1]) : -1);
+            Console.WriteLine("ready: " + host.m_strTheme);
+            string strLine;
+            while ((strLine = Console.ReadLine()) != null)
+            {
+                string strOut = host.Execute(strLine);
+                if (strOut == null)
+                {
+                    break;
+                }
+                Console.WriteLine(strOut);
+            }
+            return 0;
+        }
+    }
+}
