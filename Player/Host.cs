@@ -132,7 +132,7 @@ namespace Player
                     for (int k = 0; reel.m_curSymbolIds != null && k < reel.m_nReelRow && k < reel.m_curSymbolIds.Length; k++)
                     {
                         Symbol symbol = game.GetSymbol(reel.m_curSymbolIds[k]);
-                        listNames.Add(symbol == null ? "?" : symbol.type.ToString());
+                        listNames.Add(symbol == null ? "?" : (symbol.prfab != null ? symbol.prfab.name : symbol.type.ToString()));
                     }
                     sb.Append("reel ").Append(i).Append(": ").Append(string.Join(" ", listNames)).Append('\n');
                 }

@@ -275,11 +275,4 @@ namespace DalnoTo
     public enum enumFreeSpinType
     {
     }
-
-    public enum SlotReturnCode
-    {
-        OK = 0,
-        InSpin,
-        NoGold,
-    }
 }

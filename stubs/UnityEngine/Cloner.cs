@@ -183,9 +183,16 @@ namespace UnityEngine
                 }
                 return list;
             }
-            object copy = Activator.CreateInstance(t, true);
+            object copy = NewSerialized(t);
             CopyFields(value, copy, t, map, nDepth + 1);
             return copy;
+        }
+
+        // A serialized class without a parameterless constructor is made as Unity does: uninitialized.
+        internal static object NewSerialized(Type t)
+        {
+            return t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
         }
     }
 }
