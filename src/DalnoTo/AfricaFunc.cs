@@ -102,9 +102,7 @@ namespace DalnoTo
 
                     while (symbol == nSymbolID)
                     {
-                        int rate = Random.Range(0, SlotsGame.instance.choice[i].ValueTotal);
-
-                        symbol = SlotsGame.instance.choice[i].Choice(rate);
+                        symbol = SlotsGame.instance.m_stackedChoice[i].Choice();
                     }
                     deck[nIndex] = symbol;
                 }

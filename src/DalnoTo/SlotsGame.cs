@@ -746,10 +746,13 @@ namespace DalnoTo
             {
                 MardigrasFunc.errorCheck(ref deck);
             }
-            // a new player is not left without a win
-            if (!m_bSimulationFlag && LevelCommonFunctions.IsWin0Deck(ref deck) && OldLevelCommonFunc.isNewPlayerHighRate())
+            // the 300 tier turns a share of the losing decks into small wins
+            if (!m_bSimulationFlag && m_enumReturnRateType == enumReturnRateTYPE.enumReturnType_Rate300 && LevelCommonFunctions.IsWin0Deck(ref deck))
             {
-                LevelCommonFunctions.modifyWin0Deck(ref deck);
+                if (UnityEngine.Random.Range(0f, 1f) < OldLevelCommonFunc.getReturnRate300Prob())
+                {
+                    LevelCommonFunctions.modifyWin0Deck(ref deck);
+                }
             }
             return deck;
         }
