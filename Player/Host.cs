@@ -137,6 +137,10 @@ namespace Player
                     sb.Append("reel ").Append(i).Append(": ").Append(string.Join(" ", listNames)).Append('\n');
                 }
             }
+            if (BootBehaviour.luaEnv != null)
+            {
+                sb.Append("coins: ").Append(BootBehaviour.luaEnv.Global.GetInPath<double>("DBHandler.m_fCoin").ToString("N0", CultureInfo.InvariantCulture)).Append('\n');
+            }
             List<string> listTexts = new List<string>();
             List<string> listPopups = new List<string>();
             foreach (GameObject root in Engine.Roots())

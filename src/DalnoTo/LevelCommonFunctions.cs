@@ -70,6 +70,8 @@ public class LevelCommonFunctions
             bool bFlag = PixieFunc.isReelCanStartDeck(nReelID);
             return bFlag;
         }
+        if (game.m_enumLevelType == enumLEVELTYPE.enumLevelType_TigerDragonTestVideo)
+            return TigerDragonTestVideoFunc.isReelCanStartDeck(nReelID);
 
         return true;
     }
@@ -1682,6 +1684,8 @@ public class LevelCommonFunctions
         {
             bStopFlag = TroyFunc.isStopReel(nReelID);
         }
+        if (game.m_enumLevelType == enumLEVELTYPE.enumLevelType_TigerDragonTestVideo)
+            bStopFlag = TigerDragonTestVideoFunc.isStopReel(nReelID);
         return bStopFlag;
     }
 

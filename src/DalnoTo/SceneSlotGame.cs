@@ -975,6 +975,13 @@ namespace DalnoTo
                     // counted by the game result.
                     if (bAutoSpinFlag)
                     {
+                        if (m_nAutoSpinNum <= 0 && !bHasFreeSpinFlag && !bHasReSPinFlag)
+                        {
+                            SpinButton.instance.m_enumSpinStatus = enumSpinButtonStatus.SpinButtonStatus_SpinEnable;
+                            m_textAutoSpinNum.gameObject.SetActive(false);
+                            ButtonEnable(true);
+                            return;
+                        }
                         m_nAutoSpinNum--;
                         m_textAutoSpinNum.text = m_nAutoSpinNum.ToString();
                     }
@@ -1453,7 +1460,7 @@ namespace DalnoTo
                     if (bFreeSpinOnlyStopFlag)
                     {
                         // Auto spin resumes after free spins only if spins are left on the
-                        // counter. Otherwise the button stays in its free-spin state.
+                        // counter. Otherwise the button returns to plain spin.
                         if (m_nAutoSpinNum > 0)
                         {
                             SpinButton.instance.m_enumSpinStatus = enumSpinButtonStatus.SpinButtonStatus_AutoSpin;
@@ -1471,6 +1478,12 @@ namespace DalnoTo
                             }
 
                             SpinButton.instance.SetButtonSprite(enumButtonType.ButtonType_Auto);
+                        }
+                        else
+                        {
+                            SpinButton.instance.m_enumSpinStatus = enumSpinButtonStatus.SpinButtonStatus_SpinEnable;
+                            SpinButton.instance.SetButtonSprite(enumButtonType.ButtonType_Spin);
+                            btnSpin.interactable = true;
                         }
                     }
                     else

@@ -66,12 +66,6 @@ namespace DalnoTo
         public int m_nSimulationCoin0Count = 0;
         #endregion
 
-        // debug: a deck used once by the next spin, and the forced scatters of Farm/GodOfWealth
-        [HideInInspector]
-        public List<int> m_listTestDeck = new List<int>();
-        [HideInInspector]
-        public bool m_bTestScatterDeck = false;
-
         #region runtime
         [HideInInspector]
         public List<int> Deck = new List<int>();
@@ -210,6 +204,7 @@ namespace DalnoTo
                 gameResult.FreeSpinTotalCount = nTotal;
                 gameResult.FreeSpinCount = nTotal - nLeft;
                 gameResult.FreeSpinTotalWins = (float)OldLevelCommonFunc.getFreeSpinTotalWin();
+                gameResult.GameWin = gameResult.FreeSpinTotalWins;
                 if (nLeft == 0)
                 {
                     // the session was played out but not collected
@@ -374,6 +369,11 @@ namespace DalnoTo
                     if (!m_arrReelStopFired[i])
                     {
                         m_arrReelStopFired[i] = true;
+                        // a reel that a level froze (isStopReel) never passes the stop on itself
+                        if (i + 1 < Reels.Count)
+                        {
+                            Reels[i + 1].Stop();
+                        }
                         if (ReelStopCallback != null)
                         {
                             ReelStopCallback.Invoke(i);
@@ -656,15 +656,7 @@ namespace DalnoTo
                 Reels[i].Spin();
             }
 
-            if (m_listTestDeck != null && m_listTestDeck.Count == RowCount * Reels.Count)
-            {
-                Deck = new List<int>(m_listTestDeck);
-                m_listTestDeck.Clear();
-            }
-            else
-            {
-                Deck = GetDeck(bFreeSpin);
-            }
+            Deck = GetDeck(bFreeSpin);
 
             for (int i = 0; i < Reels.Count; i++)
             {
@@ -821,7 +813,8 @@ namespace DalnoTo
                 default:
                     break;
             }
-            if (m_bTestScatterDeck && !OldLevelCommonFunc.RELEASE_VERSION)
+            // debug builds force the scatters of Farm and GodOfWealth, as the levels' test decks do
+            if (!OldLevelCommonFunc.RELEASE_VERSION && !m_bSimulationFlag)
             {
                 LevelCommonFunctions.modifyScatterDeck(ref deck);
             }
@@ -921,6 +914,7 @@ namespace DalnoTo
                 if (gameResult.NewFreeSpinCount > 0)
                 {
                     SceneSlotGame.instance.m_bNeedPlayRetrigerSound = true;
+                    RedHatFunc.m_bRetrigerFreeSpinFlag = m_enumLevelType == enumLEVELTYPE.enumLevelType_RedHat;
                 }
             }
 
@@ -1588,8 +1582,10 @@ namespace DalnoTo
             {
                 SplashCount[(int)SplashType.BonusGameEnd] = 1;
             }
-            if (gameResult.NewFreeSpinCount > 0)
+            if (gameResult.NewFreeSpinCount > 0 || ThreePigsFunc.m_bShowFreeSpinBeginFlag)
             {
+                // ThreePigs awards its free spins in the pick of the begin splash
+                ThreePigsFunc.m_bShowFreeSpinBeginFlag = false;
                 SplashCount[(int)SplashType.FreeSpin] = 1;
             }
             else if (gameResult.InFreeSpin() && !gameResult.HasFreeSpin())
@@ -2057,7 +2053,11 @@ namespace DalnoTo
             {
                 fWin += item.fWinGold;
             }
-            fWin += result.m_TestNonLineWinItem.WinGold;
+            // TigerDragon counts its respin wins there a second time, as a tally
+            if (m_enumLevelType != enumLEVELTYPE.enumLevelType_TigerDragon)
+            {
+                fWin += result.m_TestNonLineWinItem.WinGold;
+            }
             int nPaidSpins = Math.Max(1, m_SimulationCount - result.FreeSpinAccumCount);
             return (float)(fWin / nPaidSpins);
         }

@@ -720,6 +720,8 @@ namespace DalnoTo
 				int nValue = TigerDragonFunc.checkBigSymbolIdx(this.ID, SymbolIdx, nIndex);
 				return nValue;
 			}
+			if (this.game.m_enumLevelType == enumLEVELTYPE.enumLevelType_TigerDragonTestVideo)
+				return TigerDragonTestVideoFunc.checkBigSymbolIdx (this.ID, SymbolIdx, nIndex);
 			#endregion
 			#region Alice
 			bool bAliceFlag = this.game.m_enumLevelType == enumLEVELTYPE.enumLevelType_Alice;
