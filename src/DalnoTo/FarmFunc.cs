@@ -60,7 +60,7 @@ namespace DalnoTo
                             {
                                 spineEffect.PlayActiveAnimation(true);
 
-                                m_mapStickyWildSpineEffects.Add(nOffsetIdx, spineEffect);
+                                m_mapStickyWildSpineEffects[nOffsetIdx] = spineEffect;
 
                                 if (symbolType == SymbolType.Wild3X)
                                 {

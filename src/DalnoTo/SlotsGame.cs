@@ -324,6 +324,11 @@ namespace DalnoTo
                 }
                 SceneSlotGame.instance.ShowFreeSpinUI(true);
             }
+            if (m_enumLevelType == enumLEVELTYPE.enumLevelType_Alice && bInFreeSpin && AliceFunc.m_AliceData.nFreeSpinType == 0)
+            {
+                // the x3 of AliceFunc.freeSpinBegin lives in gameResult only
+                gameResult.m_fWinMultiple = 3f;
+            }
             if (m_enumLevelType == enumLEVELTYPE.enumLevelType_RedHat && RedHatFunc.m_bRecoverStickyFlag)
             {
                 RedHatFunc.m_bRecoverStickyFlag = false;
@@ -361,7 +366,9 @@ namespace DalnoTo
                 bool bAllStop = true;
                 for (int i = 0; i < Reels.Count; i++)
                 {
-                    if (!Reels[i].Completed())
+                    // Mardigras takes a reel's stop as it lands, while the next reel may still be lengthened
+                    bool bLanded = m_enumLevelType == enumLEVELTYPE.enumLevelType_3X3_Mardigras && Reels[i].Speed <= 0f;
+                    if (!Reels[i].Completed() && !bLanded)
                     {
                         bAllStop = false;
                         break;
@@ -379,7 +386,7 @@ namespace DalnoTo
                             ReelStopCallback.Invoke(i);
                         }
                     }
-                    if (Reels[i].m_bReelAniPlaying)
+                    if (Reels[i].m_bReelAniPlaying || !Reels[i].Completed())
                     {
                         bAllStop = false;
                     }
@@ -627,6 +634,13 @@ namespace DalnoTo
             if (gameResult.Spin())
             {
                 resetStickySymbols();
+                if (m_enumLevelType == enumLEVELTYPE.enumLevelType_Alice)
+                {
+                    // the picked type and the sticky reels end with their session, as in AliceFunc.Simulation
+                    AliceFunc.m_AliceData.nFreeSpinType = (int)AliceFreeSpinType.None;
+                    AliceFunc.m_AliceData.listStickyAliceKey.Clear();
+                    AliceFunc.SaveAliceData();
+                }
             }
             bool bFreeSpin = gameResult.HasFreeSpin();
             bPaidSpin = !bFreeSpin && !gameResult.HasReSpin();
@@ -1618,6 +1632,8 @@ namespace DalnoTo
             if (AliceFunc.m_bShowPreFreeSpinFlag && SceneSlotGame.instance.m_uiAliceLevel != null)
             {
                 AliceFunc.m_bShowPreFreeSpinFlag = false;
+                // the pick's hit test and markers read the scatter cells from this list
+                AliceFunc.getResultScatterCount(Deck);
                 SceneSlotGame.instance.m_uiAliceLevel.showFreeSpinScatterSel();
             }
         }

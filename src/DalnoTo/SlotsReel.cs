@@ -217,7 +217,7 @@ namespace DalnoTo
 									bNeedResultFlag = LevelCommonFunctions.isReelCanStartDeck (ID);
 								}
 								if (bNeedResultFlag) {
-									SymbolShiftDown (FinalValues [StopOffset + this.m_nAddSymbolNums], true);
+									SymbolShiftDown (FinalValues [StopOffset + this.m_nAddSymbolNums], true, game.RowCount * ID + StopOffset + this.m_nAddSymbolNums);
 								} else {
 									SymbolShiftDown (this.GetRandom (true));
 								}
@@ -886,7 +886,7 @@ namespace DalnoTo
 		public void SetSymbol (int y, int Value, bool bResultDeck, bool bMoveFlag = false, int nDeckKey = -1)
 		{	
 			//需要根据显示界面做相应调整
-			Value = checkBigSymbolIdx (Value, y);//修改big symbol
+			if (!bResultDeck || game.m_enumLevelType != enumLEVELTYPE.enumLevelType_Zeus) Value = checkBigSymbolIdx (Value, y);//修改big symbol
 			// Each check reads m_curSymbolIds[y - 1], so lower slots must already be updated.
 			// SymbolShiftDown shifts the lower slots before it sets the top one.
 			this.m_curSymbolIds [y] = Value;
@@ -991,7 +991,7 @@ namespace DalnoTo
 		{
 			SymbolShiftDown (addedValue, false);
 		}
-		public void SymbolShiftDown (int addedValue, bool bResultDeck)
+		public void SymbolShiftDown (int addedValue, bool bResultDeck, int nDeckKey = -1)
 		{
 			SpinCount++;
 			for (int i = 0; i < m_nReelRow + m_nAddSymbolNums; i ++) {
@@ -1054,7 +1054,7 @@ namespace DalnoTo
 				//保证index 不会越界
 				if (i == m_nReelRow + m_nAddSymbolNums - 1) {
 					Symbols [i] = null;
-					SetSymbol (i, addedValue, bResultDeck, true);
+					SetSymbol (i, addedValue, bResultDeck, true, nDeckKey);
 				} else {
 					Symbols [i] = Symbols [i + 1];
 					m_curSymbolIds [i] = m_curSymbolIds [i + 1];
