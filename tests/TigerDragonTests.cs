@@ -8,7 +8,7 @@ public class TigerDragonTests
     // symbol ids of Assets/Themes/TigerDragon/LevelInfo.json
     const int NINE = 0, A = 7, COIN = 8, DRUM = 9, LANTERN = 10, PEARL = 4, WILD2X = 12, WILD3X = 13, DOOR = 14;
     const int TIGER_1 = 15, DRAGON_1 = 18;
-    const int FREE_SEED = 36;
+    const int FREE_SEED = 17;
 
     static Host Enter(int nSeed)
     {
@@ -70,8 +70,16 @@ public class TigerDragonTests
     [Fact]
     public void TigerAndDragonGiveARespinWithBothReelsFrozen()
     {
-        Host host = Enter(5);
+        Host host = Enter(1);
         SlotsGame game = SlotsGame.instance;
+        // reel 1 draws only tigers, reel 5 only dragons, reel 3 doors and nines
+        game.choice[0].Clear();
+        game.choice[0].Add(TIGER_1, 1);
+        game.choice[4].Clear();
+        game.choice[4].Add(DRAGON_1, 1);
+        game.choice[2].Clear();
+        game.choice[2].Add(DOOR, 1);
+        game.choice[2].Add(NINE, 1);
         host.Click("ButtonSpin");
         host.Wait(4f);
         Assert.Equal(1, game.gameResult.ReSpinTotalCount);
@@ -79,16 +87,24 @@ public class TigerDragonTests
         Assert.Equal(new List<int> { DRAGON_1, DRAGON_1 + 1, DRAGON_1 + 2 }, Column(game, 4).GetRange(0, 3));
         List<int> listReel0 = Column(game, 0);
         List<int> listReel4 = Column(game, 4);
-        int nSticky = game.Reels[1].m_listStickySymbol.Count + game.Reels[2].m_listStickySymbol.Count + game.Reels[3].m_listStickySymbol.Count;
-        Assert.True(nSticky > 0);
+        List<int> listStickyKeys = new List<int>();
+        foreach (StickySymbol sticky in game.Reels[2].m_listStickySymbol)
+        {
+            listStickyKeys.Add(8 + sticky.m_nReelPos);
+        }
+        Assert.NotEmpty(listStickyKeys);
         double fCoins = OldLevelCommonFunc.getCoin();
 
-        // the respin starts by itself after its splash and costs nothing
+        // the respin starts by itself after its splash, costs nothing and opens the held doors
         host.Wait(8f);
         Assert.Equal(0, game.gameResult.ReSpinTotalCount);
         Assert.Equal(listReel0, Column(game, 0));
         Assert.Equal(listReel4, Column(game, 4));
-        Assert.Empty(game.Reels[1].m_listStickySymbol);
+        Assert.Empty(game.Reels[2].m_listStickySymbol);
+        foreach (int nKey in listStickyKeys)
+        {
+            Assert.InRange(game.Deck[nKey], 0, 10);
+        }
         Assert.True(OldLevelCommonFunc.getCoin() >= fCoins);
     }
 

@@ -147,7 +147,7 @@ namespace DalnoTo
                 m_slotsGame.gameResult.GameWin += m_slotsGame.gameResult.SpinWin;
 
                 // Both free-spin win totals take only the multiplied line win here; the coin bonus
-                // reaches the free-spin total through addFreeSpinTotalWin below.
+                // is credited at once through m_fCurSpinWinCoins below.
                 m_slotsGame.gameResult.FreeSpinTotalWins += m_slotsGame.gameResult.SpinWin;
                 m_slotsGame.gameResult.FreeSpinAccumWins += m_slotsGame.gameResult.SpinWin;
 
@@ -155,9 +155,6 @@ namespace DalnoTo
 
                 OldLevelCommonFunc.addNewFreeSpinCount(nNewFreeSpinCountValue);
                 OldLevelCommonFunc.addTotalFreeSpinCount(nNewFreeSpinCountValue);
-                // GameWin is cut to int here, so any fraction is dropped from the stored free-spin
-                // total.
-                OldLevelCommonFunc.addFreeSpinTotalWin((int)(m_slotsGame.gameResult.GameWin));
                 OldLevelCommonFunc.LevelDataHandlerEndSpin();
                 //Handle Wheel Result End
 

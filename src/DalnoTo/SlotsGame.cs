@@ -299,6 +299,8 @@ namespace DalnoTo
             if (m_SimulationCount > 0)
             {
                 Simulation();
+                // RedHat's run swaps in new LevelData, whose first Update must not run it again
+                instance.m_SimulationCount = 0;
             }
 
             bool bInFreeSpin = gameResult.HasFreeSpin();
@@ -321,6 +323,10 @@ namespace DalnoTo
                 if (m_enumLevelType == enumLEVELTYPE.enumLevelType_Pixie)
                 {
                     FreeSpinWildSel.initWildPixieSymbolType();
+                }
+                if (m_enumLevelType == enumLEVELTYPE.enumLevelType_Witch)
+                {
+                    SceneSlotGame.instance.m_uiWitchLevel.initReel123SymbolsFromNormalToFreeSpin();
                 }
                 SceneSlotGame.instance.ShowFreeSpinUI(true);
             }
@@ -1066,6 +1072,20 @@ namespace DalnoTo
                     return nIdx;
                 }
             }
+            // Witch free spins: the 3x3 block on reels 1-3 pays as nine of the symbol its head copies
+            if (m_enumLevelType == enumLEVELTYPE.enumLevelType_Witch && nReel >= 1 && nReel <= 3)
+            {
+                Symbol head = GetSymbol(deck[RowCount]);
+                SymbolType cellType = GetSymbol(deck[RowCount * nReel + nRow]).type;
+                bool bBlockCell = cellType == SymbolType.Big3_1_1 || cellType == SymbolType.Big3_other;
+                for (int i = 0; bBlockCell && head.type == SymbolType.Big3_1_1 && i < Symbols.Count; i++)
+                {
+                    if (Symbols[i].m_strKindTag == head.m_strKindTag && Symbols[i].type != SymbolType.Big3_1_1)
+                    {
+                        return i;
+                    }
+                }
+            }
             return deck[RowCount * nReel + nRow];
         }
 
@@ -1163,6 +1183,7 @@ namespace DalnoTo
                 int nHits = 0;
                 int nLastReel = 0;
                 int nLineSymbolIdx = -1;
+                int nWildMultiple = 1;
                 bool bMixed = false;
                 for (int j = 0; j < nReelCount; j++)
                 {
@@ -1192,6 +1213,8 @@ namespace DalnoTo
                     }
                     nHits += getRunWeight(arrLineSymbols[j]);
                     nLastReel = j;
+                    // Wild2X / Wild3X multiply the line, as they do the ways
+                    nWildMultiple *= cell.type == SymbolType.Wild2X ? 2 : (cell.type == SymbolType.Wild3X ? 3 : 1);
                 }
                 if (nHits < 1)
                 {
@@ -1256,7 +1279,7 @@ namespace DalnoTo
                 {
                     continue;
                 }
-                float fWinGold = fReward * fBetPerLine;
+                float fWinGold = fReward * fBetPerLine * nWildMultiple;
                 result.Wins.Add(new WinItem(i, nLineSymbolIdx, nHits, fWinGold, bMixed, nLastReel));
                 result.SpinWin += fWinGold;
                 if (result.TestSymbols.Count != 0 && result.TestLines.Count != 0)
@@ -2026,7 +2049,8 @@ namespace DalnoTo
                     break;
                 case enumLEVELTYPE.enumLevelType_RedHat:
                     RedHatFunc.Simulation();
-                    fReturnRate = getLevelSimulationRate();
+                    // the run ends on the LevelData it swapped in last, which holds its results
+                    fReturnRate = instance.getLevelSimulationRate();
                     break;
                 case enumLEVELTYPE.enumLevelType_ThreePigs:
                     ThreePigsFunc.Simulation();

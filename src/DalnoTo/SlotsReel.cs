@@ -886,7 +886,7 @@ namespace DalnoTo
 		public void SetSymbol (int y, int Value, bool bResultDeck, bool bMoveFlag = false, int nDeckKey = -1)
 		{	
 			//需要根据显示界面做相应调整
-			if (!bResultDeck || game.m_enumLevelType != enumLEVELTYPE.enumLevelType_Zeus) Value = checkBigSymbolIdx (Value, y);//修改big symbol
+			if (!bResultDeck || (game.m_enumLevelType != enumLEVELTYPE.enumLevelType_Zeus && game.m_enumLevelType != enumLEVELTYPE.enumLevelType_Pixie)) Value = checkBigSymbolIdx (Value, y);//修改big symbol
 			// Each check reads m_curSymbolIds[y - 1], so lower slots must already be updated.
 			// SymbolShiftDown shifts the lower slots before it sets the top one.
 			this.m_curSymbolIds [y] = Value;

@@ -352,6 +352,7 @@ namespace DalnoTo
         public static void preUnStickySymbols()
         {
             stopAllStickyMagicBallSpineEffect();
+            m_WitchData.mapSticky.Clear();
 
             SlotsGame slot = SlotsGame.instance;
             for (int i = 0; i < slot.Reels.Count; i++)
