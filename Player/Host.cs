@@ -66,13 +66,19 @@ namespace Player
         /// <summary>A click on a named node: the pointer goes down over it for a frame, then up.</summary>
         public bool Click(string strName)
         {
+            return Press(strName, FrameTime);
+        }
+
+        /// <summary>A press on a named node held for some seconds (a long press opens the auto-spin picker).</summary>
+        public bool Press(string strName, float fSeconds)
+        {
             GameObject go = FindNode(strName);
             if (go == null)
             {
                 return false;
             }
             Engine.PointerDown(go);
-            Engine.Step(FrameTime);
+            Wait(fSeconds);
             Engine.PointerUp();
             Engine.Step(FrameTime);
             return true;
@@ -187,6 +193,8 @@ namespace Player
             {
                 case "click":
                     return Click(words.Length > 1 ? words[1] : "") ? "ok" : "no node " + (words.Length > 1 ? words[1] : "");
+                case "press":
+                    return Press(words.Length > 1 ? words[1] : "", words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 1f) ? "ok" : "no node " + (words.Length > 1 ? words[1] : "");
                 case "wait":
                     Wait(words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 1f);
                     return "ok";
@@ -198,7 +206,7 @@ namespace Player
                 case "quit":
                     return null;
                 default:
-                    return "unknown command " + words[0] + " (click NAME, wait SECONDS, show, theme NAME [SEED], quit)";
+                    return "unknown command " + words[0] + " (click NAME, press NAME SECONDS, wait SECONDS, show, theme NAME [SEED], quit)";
             }
         }
     }

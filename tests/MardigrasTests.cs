@@ -96,6 +96,7 @@ public class MardigrasTests
                 bool bFlag = MardigrasFunc.m_deckSymbolInfoFlags[k];
                 SymbolInfo info = game.Reels[k / 3].Symbols[k % 3].GetComponent<SymbolInfo>();
                 enumMardigrasWheelType wheelType = info == null ? enumMardigrasWheelType.enumWheelType_NULL : info.m_enumWheelType;
+                Assert.Equal(game.Deck[k], game.Reels[k / 3].m_curSymbolIds[k % 3]);
                 Assert.Equal(bFlag ? (enumMardigrasWheelType)(k / 3) : enumMardigrasWheelType.enumWheelType_NULL, wheelType);
                 nMarkers += bFlag ? 1 : 0;
             }
@@ -112,6 +113,8 @@ public class MardigrasTests
         GameResult result = SlotsGame.instance.gameResult;
         Assert.True(result.m_bMardigrasWheelSpin);
         Assert.NotNull(Host.FindNode("FreeSpinsPre"));
+        // the third reel, lengthened once the first two showed markers, still lands on the deck
+        Assert.Equal(SlotsGame.instance.Deck.GetRange(6, 3), SlotsGame.instance.Reels[2].m_curSymbolIds[0..3]);
 
         double fCoins = OldLevelCommonFunc.getCoin() + SceneSlotGame.instance.m_fCurSpinWinCoins;
         host.Click("ButtonSpin");
@@ -125,6 +128,18 @@ public class MardigrasTests
         Assert.Equal(result.m_freeSpinWheel.nValue, result.FreeSpinTotalCount);
         Assert.Equal(result.m_multipleWheel.nValue, result.m_fWinMultiple);
         Assert.False(OldLevelCommonFunc.getBonusGameFlag());
+
+        // the free spins play out with the multiplier; their end pays their own wins, the wheel coins are not paid again
+        fCoins = OldLevelCommonFunc.getCoin();
+        for (int i = 0; i < 60 && Host.FindNode("FreeSpinsEnd") == null; i++)
+        {
+            string strButton = Host.FindNode("ButtonStart") != null ? "ButtonStart" : (Host.FindNode("ButtonCollect") != null ? "ButtonCollect" : "ButtonSpin");
+            host.Click(strButton);
+            host.Wait(2f);
+        }
+        float fFreeSpinWins = result.FreeSpinTotalWins;
+        host.Click("FreeSpinsEnd/ButtonCollect");
+        Assert.InRange(OldLevelCommonFunc.getCoin() - fCoins, fFreeSpinWins - 20, fFreeSpinWins);
     }
 
     [Fact]

@@ -9,8 +9,9 @@ public class TestVideoTests
     static Host Enter(string strTheme)
     {
         Host host = new Host(Host.FindProjectRoot(), Path.Combine(Path.GetTempPath(), "TestVideoTests"));
-        // a new player on a theme never played: the 140 tier, no saved spins
-        BootBehaviour.luaEnv.DoString("LevelDataHandler.m_nTotalSpinNum = 0; LevelDataHandler.m_mapThemeData['" + strTheme + "'] = nil");
+        // a new player on a theme never played (the 140 tier, no saved spins) with coins and no rate-us pop-up due
+        BootBehaviour.luaEnv.DoString("DBHandler.m_fCoin = math.max(DBHandler.m_fCoin, 1000000) Util.m_nRatePopBigWinNum = 5 Util.m_nBigWinCount = 0 "
+            + "LevelDataHandler.m_nTotalSpinNum = 0 LevelDataHandler.m_mapThemeData['" + strTheme + "'] = nil");
         host.EnterTheme(strTheme, 1);
         host.Wait(0.1f);
         return host;

@@ -13,8 +13,9 @@ public class TigerDragonTests
     static Host Enter(int nSeed)
     {
         Host host = new Host(Host.FindProjectRoot(), Path.Combine(Path.GetTempPath(), "TigerDragonTests" + nSeed));
-        // a new player on a theme never played: the 140 tier, no saved spins
-        BootBehaviour.luaEnv.DoString("LevelDataHandler.m_nTotalSpinNum = 0; LevelDataHandler.m_mapThemeData['TigerDragon'] = nil");
+        // a new player on a theme never played (the 140 tier, no saved spins) with coins and no rate-us pop-up due
+        BootBehaviour.luaEnv.DoString("DBHandler.m_fCoin = math.max(DBHandler.m_fCoin, 1000000) Util.m_nRatePopBigWinNum = 5 Util.m_nBigWinCount = 0 "
+            + "LevelDataHandler.m_nTotalSpinNum = 0 LevelDataHandler.m_mapThemeData['TigerDragon'] = nil");
         host.EnterTheme("TigerDragon", nSeed);
         host.Wait(0.1f);
         return host;

@@ -399,7 +399,7 @@ namespace DalnoTo
                         continue;
                     }
                     string tag = SlotsGame.instance.GetSymbol(symbolIdx).m_strKindTag;
-                    if (tag == "WolfGrandMother" || nReelIndex == 0)
+                    if (tag == "scatter22" || nReelIndex == 0)
                     {
                         // 有可能选到scatter形成循环
                         while (symbolIdx >= 9)
@@ -702,7 +702,7 @@ namespace DalnoTo
                     }
                     foundScatter = true;
                     string tag = SlotsGame.instance.GetSymbol(symbolIdx).m_strKindTag;
-                    if (tag != "WolfGrandMother")
+                    if (tag != "scatter22")
                     {
                         continue;
                     }
@@ -1227,7 +1227,7 @@ namespace DalnoTo
 
             int nZeroWinStartNum = 0;
             int nIndex = 0;
-            for (nIndex= 0; nIndex < nSimulationCount || newResult.InFreeSpin(); nIndex++)
+            for (nIndex= 0; nIndex < nSimulationCount || newResult.HasFreeSpin(); nIndex++)
             {
                 if (bTest)
                 {
@@ -1341,10 +1341,10 @@ namespace DalnoTo
                 // 假设转bonus或转base 
                 if (bRetriggerFreeSpin)
                 {
-                    game.m_enumReturnRateType = enumNewType;
-                    ChoiceCommonFunc.CreateChoice();
                     // 重新刷新game
                     game = SceneSlotGame.instance.m_slotsGame;
+                    game.m_enumReturnRateType = enumNewType;
+                    ChoiceCommonFunc.CreateChoice();
                     game.resultTest = newResult;
                 }
             }

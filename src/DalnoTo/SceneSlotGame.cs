@@ -630,7 +630,7 @@ namespace DalnoTo
                 bool bRedHatFlag = m_slotsGame.m_enumLevelType == enumLEVELTYPE.enumLevelType_RedHat;            
                 // Once RedHat's collect meter is full, free spins pay on the average bet of all
                 // spins. For example, 90,000 total bet over 60 spins gives 1,500.
-                if (bRedHatFlag && m_slotsGame.gameResult.InFreeSpin() && RedHatFunc.m_RedHatData.bFullCollectSymbolFlag)
+                if (bRedHatFlag && m_slotsGame.gameResult.HasFreeSpin() && RedHatFunc.m_RedHatData.bFullCollectSymbolFlag)
                 {
                     double fAverageBet = RedHatFunc.m_RedHatData.fAllSpinTotalBets / RedHatFunc.m_RedHatData.nAllSpinNum;
                     m_nTotalBet = (int)fAverageBet;

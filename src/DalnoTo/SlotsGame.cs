@@ -744,6 +744,11 @@ namespace DalnoTo
                     deck = WitchFunc.GetDeck(bFreeSpinFlag);
                     if (bFreeSpinFlag)
                     {
+                        // one 3x3 block may drop per free spin (the respins keep theirs)
+                        if (!gameResult.InReSpin())
+                        {
+                            WitchFunc.resetWitchParam();
+                        }
                         WitchFunc.CheckWitch3X3BigSymbol(ref deck);
                     }
                     break;

@@ -36,6 +36,10 @@ namespace DalnoTo
         {
             foreach (KeyValuePair<GameObject, int> pair in m_mapPoolSizes)
             {
+                if (pair.Key == null)
+                {
+                    continue;
+                }
                 List<GameObject> listFree = m_mapFreeObjects[pair.Key];
                 listFree.RemoveAll(go => go == null);
                 while (listFree.Count < pair.Value)

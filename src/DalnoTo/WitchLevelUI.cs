@@ -94,12 +94,14 @@ namespace DalnoTo
         }
 
         /// <summary>
-        /// The free respin flag is static, so it is cleared here; otherwise the next scene that
-        /// loads this level would start in free respin mode.
+        /// The free respin flag and the sticky balls' animations are static, so they are cleared
+        /// here; otherwise the next scene that loads this level would start in free respin mode
+        /// and fail to stick its balls again.
         /// </summary>
         void OnDestroy()
         {
             WitchFunc.m_bFreeReSpinFlag = false;
+            WitchFunc.stopAllStickyMagicBallSpineEffect();
         }
 
         // Update is called once per frame

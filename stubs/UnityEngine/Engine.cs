@@ -59,7 +59,29 @@ namespace UnityEngine
             Input.s_bUp = s_bUpPending;
             s_bDownPending = false;
             s_bUpPending = false;
-
+            // The event system runs before the scripts: a release over a Button fires its onClick first
+            if (Input.s_bUp && s_goPointed != null)
+            {
+                for (Transform tr = s_goPointed.transform; tr != null; tr = tr.parent)
+                {
+                    UI.Button btn = tr.GetComponent<UI.Button>();
+                    if (btn != null)
+                    {
+                        if (btn.isActiveAndEnabled && btn.interactable)
+                        {
+                            try
+                            {
+                                btn.onClick.Invoke();
+                            }
+                            catch (Exception e)
+                            {
+                                Debug.LogException(e);
+                            }
+                        }
+                        break;
+                    }
+                }
+            }
             for (bool bAny = true; bAny;)
             {
                 bAny = false;
@@ -89,32 +111,8 @@ namespace UnityEngine
             }
             s_listCoroutines.RemoveAll(co => co.m_bDone);
             FlushDestroys();
-
-            bool bUp = Input.s_bUp;
             Input.s_bDown = false;
             Input.s_bUp = false;
-            if (bUp && s_goPointed != null)
-            {
-                for (Transform tr = s_goPointed.transform; tr != null; tr = tr.parent)
-                {
-                    UI.Button btn = tr.GetComponent<UI.Button>();
-                    if (btn != null)
-                    {
-                        if (btn.isActiveAndEnabled && btn.interactable)
-                        {
-                            try
-                            {
-                                btn.onClick.Invoke();
-                            }
-                            catch (Exception e)
-                            {
-                                Debug.LogException(e);
-                            }
-                        }
-                        break;
-                    }
-                }
-            }
         }
 
         public static List<GameObject> Roots()
