@@ -820,12 +820,39 @@ namespace DalnoTo
                 case enumLEVELTYPE.enumLevelType_Ocean:
                     OceanFunc.ModifyTestDeck(ref deck);
                     OceanFunc.checkOceanDeck_Reel2NoWildScatter(ref deck);
+                    if (bFreeSpinFlag)
+                    {
+                        // in free spins a wild off the middle reel may be a 3X (5%) or 2X (10%) wild, as on the reels
+                        for (int k = 0; k < deck.Count; k++)
+                        {
+                            if (k / RowCount == 2 || GetSymbol(deck[k]).type != SymbolType.Wild)
+                            {
+                                continue;
+                            }
+                            int nRan = UnityEngine.Random.Range(0, 100);
+                            if (nRan < 5)
+                            {
+                                deck[k] = GetSymbolIdxByType(SymbolType.Wild3X);
+                            }
+                            else if (nRan < 15)
+                            {
+                                deck[k] = GetSymbolIdxByType(SymbolType.Wild2X);
+                            }
+                        }
+                    }
                     break;
                 case enumLEVELTYPE.enumLevelType_Arab:
+                    // each spin draws the reels' gems anew
+                    ArabGemData.s_mapStackedArabGemInfo.Clear();
                     ArabFunc.ModifyTestDeck(ref deck);
                     if (bFreeSpinFlag)
                     {
                         ArabFunc.CheckFreeSpinNoScatter(ref deck);
+                        // the middle reel is all wild in free spins
+                        for (int j = 0; j < RowCount; j++)
+                        {
+                            deck[RowCount * 2 + j] = GetSymbolIdxByType(SymbolType.Wild);
+                        }
                     }
                     break;
                 case enumLEVELTYPE.enumLevelType_WildAfrica:
