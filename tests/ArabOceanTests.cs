@@ -192,4 +192,21 @@ public class ArabOceanTests
         Assert.Equal(size, SceneSlotGame.instance.m_uiArabLevel.m_SpriteRenderArabGemProgress.size);
     }
 
+    [Fact]
+    public void ArabFreeSpinsPlayWithTheMiddleReelWild()
+    {
+        Host host = NewHost();
+        // a player who left Arab in the middle of free spins
+        BootBehaviour.luaEnv.DoString("local d = LevelDataHandler:themeData('Arab'); d.m_nFreeSpinCount = 3; d.m_nTotalFreeSpinCount = 10");
+        host.EnterTheme("Arab", 5);
+        SlotsGame game = SlotsGame.instance;
+        Assert.True(WaitFor(host, () => game.InSpin, 10f));
+        Assert.True(WaitFor(host, () => !game.InSpin, 10f));
+        int nWild = game.GetSymbolIdxByType(SymbolType.Wild);
+        for (int j = 0; j < game.RowCount; j++)
+        {
+            Assert.Equal(nWild, game.Deck[game.RowCount * 2 + j]);
+        }
+        Assert.Equal("reel 2: Wild Wild Wild Wild", Line(host, "reel 2:"));
+    }
 }
