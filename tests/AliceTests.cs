@@ -14,32 +14,12 @@ public class AliceTests
 
     static Host Enter(int nSeed, int nSimulationCount = 0)
     {
-        Host host = new Host(Host.FindProjectRoot(), s_strSaves);
-        // a first start: no level data file, the level's statics as loaded
-        foreach (string strFile in Directory.GetFiles(s_strSaves))
-        {
-            File.Delete(strFile);
-        }
-        AliceFunc.m_AliceData = new AliceData();
-        // a new player on a theme never played: the 140 tier, no saved spins
-        BootBehaviour.luaEnv.DoString("LevelDataHandler.m_nTotalSpinNum = 0; LevelDataHandler.m_mapThemeData['Alice'] = nil");
-        GameObject goLevel = (GameObject)Engine.LoadAsset("Assets/Themes/Alice/LevelInfo.prefab", typeof(GameObject));
-        goLevel.GetComponentInChildren<SlotsGame>().m_SimulationCount = nSimulationCount;
-        host.EnterTheme("Alice", nSeed);
-        host.Wait(0.1f);
-        return host;
+        return FreshLevel.Enter("Alice", nSeed, nSimulationCount, () => AliceFunc.m_AliceData = new AliceData());
     }
 
-    // the reel draws only nId, or now and then nFiller
     static void Only(int nReel, int nId, int nFiller = -1)
     {
-        SlotsRandomChoice choice = SlotsGame.instance.choice[nReel];
-        choice.Clear();
-        choice.Add(nId, 100);
-        if (nFiller >= 0)
-        {
-            choice.Add(nFiller, 1);
-        }
+        FreshLevel.Only(nReel, nId, nFiller);
     }
 
     // a scatter on reels 1, 3 and 5 (the other cells Ten, J and Q: no line), then the pick on the middle scatter

@@ -13,32 +13,12 @@ public class ThreePigsTests
 
     static Host Enter(int nSeed, int nSimulationCount = 0)
     {
-        Host host = new Host(Host.FindProjectRoot(), s_strSaves);
-        // a first start: no level data file, the level's statics as loaded
-        foreach (string strFile in Directory.GetFiles(s_strSaves))
-        {
-            File.Delete(strFile);
-        }
-        ThreePigsFunc.m_ThreePigsData = new ThreePigsData();
-        // a new player on a theme never played: the 140 tier, no saved spins
-        BootBehaviour.luaEnv.DoString("LevelDataHandler.m_nTotalSpinNum = 0; LevelDataHandler.m_mapThemeData['ThreePigs'] = nil");
-        GameObject goLevel = (GameObject)Engine.LoadAsset("Assets/Themes/ThreePigs/LevelInfo.prefab", typeof(GameObject));
-        goLevel.GetComponentInChildren<SlotsGame>().m_SimulationCount = nSimulationCount;
-        host.EnterTheme("ThreePigs", nSeed);
-        host.Wait(0.1f);
-        return host;
+        return FreshLevel.Enter("ThreePigs", nSeed, nSimulationCount, () => ThreePigsFunc.m_ThreePigsData = new ThreePigsData());
     }
 
-    // the reel draws only nId, or now and then nFiller
     static void Only(int nReel, int nId, int nFiller = -1)
     {
-        SlotsRandomChoice choice = SlotsGame.instance.choice[nReel];
-        choice.Clear();
-        choice.Add(nId, 100);
-        if (nFiller >= 0)
-        {
-            choice.Add(nFiller, 1);
-        }
+        FreshLevel.Only(nReel, nId, nFiller);
     }
 
     // one scatter a reel on reels 2-4; the other cells A, K and Q, so that they pay no line
