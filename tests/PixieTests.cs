@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using DalnoTo;
 using Player;
+using static FreshLevel;
 
 public class PixieTests
 {
@@ -12,37 +13,7 @@ public class PixieTests
 
     static Host Enter(int nSeed)
     {
-        Host host = new Host(Host.FindProjectRoot(), Path.Combine(Path.GetTempPath(), "PixieTests"));
-        // a new player on a theme never played: the 140 tier, no saved spins
-        BootBehaviour.luaEnv.DoString("LevelDataHandler.m_nTotalSpinNum = 0; LevelDataHandler.m_mapThemeData['Pixie'] = nil");
-        host.EnterTheme("Pixie", nSeed);
-        host.Wait(0.1f);
-        return host;
-    }
-
-    // the next spin draws only these symbols on the reel: id, weight, id, weight...
-    static void DrawOnReel(int nReel, params int[] arrIdWeights)
-    {
-        SlotsRandomChoice choice = SlotsGame.instance.choice[nReel];
-        choice.Clear();
-        for (int i = 0; i < arrIdWeights.Length; i += 2)
-        {
-            choice.Add(arrIdWeights[i], arrIdWeights[i + 1]);
-        }
-    }
-
-    // waits for a spin (the one running, or the next one the game starts itself) to be paid
-    static void WaitForResult(Host host)
-    {
-        SlotsGame game = SlotsGame.instance;
-        for (int i = 0; i < 1000 && !game.InSpin; i++)
-        {
-            host.Wait(Host.FrameTime);
-        }
-        for (int i = 0; i < 1000 && game.InSpin; i++)
-        {
-            host.Wait(Host.FrameTime);
-        }
+        return FreshLevel.EnterAsNewPlayer(new Host(Host.FindProjectRoot(), Path.Combine(Path.GetTempPath(), "PixieTests")), "Pixie", nSeed);
     }
 
     static int TypeAt(List<int> listDeck, int nKey)
