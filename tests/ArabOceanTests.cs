@@ -156,6 +156,32 @@ public class ArabOceanTests
     }
 
     [Fact]
+    public void OceanFreeSpinWildsMayDoubleOrTripleTheWays()
+    {
+        Host host = NewHost();
+        // a player who left Ocean in the middle of free spins
+        BootBehaviour.luaEnv.DoString("local d = LevelDataHandler:themeData('Ocean'); d.m_nFreeSpinCount = 10; d.m_nTotalFreeSpinCount = 15");
+        host.EnterTheme("Ocean", 3);
+        SlotsGame game = SlotsGame.instance;
+        Rig(new[] { TEN, 1 }, new[] { WILD, 1 }, new[] { TEN, 1 }, new[] { J, 1 }, new[] { J, 1 });
+        float fMultiple = 1;
+        for (int n = 0; n < 10 && fMultiple == 1; n++)
+        {
+            Assert.True(WaitFor(host, () => game.InSpin, 10f));
+            Assert.True(WaitFor(host, () => !game.InSpin, 20f));
+            SymbolType[] arrReel1 = Enumerable.Range(0, 3).Select(j => game.GetSymbol(game.Deck[3 + j]).type).ToArray();
+            if (game.GetSymbol(game.Deck[0]).type != SymbolType.Normal)
+            {
+                continue; // the spin drawn before the rigging
+            }
+            fMultiple = arrReel1.Aggregate(1f, (f, t) => f * (t == SymbolType.Wild2X ? 2 : t == SymbolType.Wild3X ? 3 : 1));
+            // TEN x3: 3 x 3 x 3 ways, 45 per way at 1/100 of the bet
+            Assert.Equal(45 * 27 * SceneSlotGame.instance.m_nTotalBet / 100f * fMultiple, game.gameResult.SpinWin, 1);
+        }
+        Assert.NotEqual(1, fMultiple);
+    }
+
+    [Fact]
     public void ArabFullGemMeterOpensThePickGameThatPaysByMaxBetAndPool()
     {
         Host host = NewHost();
@@ -190,6 +216,31 @@ public class ArabOceanTests
         host.Wait(1f);
         Assert.Equal(nGems, OldLevelCommonFunc.GetCollectNum());
         Assert.Equal(size, SceneSlotGame.instance.m_uiArabLevel.m_SpriteRenderArabGemProgress.size);
+    }
+
+    [Fact]
+    public void ArabTwelveScattersGiveTenFreeSpins()
+    {
+        const int ARAB_J = 0, ARAB_SCATTER = 9;
+        Host host = NewHost();
+        host.EnterTheme("Arab", 4);
+        host.Wait(1f);
+        // every stacked group draws the scatter on reels 0-2 (12 cells) and J on reels 3-4
+        SlotsGame game = SlotsGame.instance;
+        foreach (System.Reflection.FieldInfo field in typeof(SlotsGame).GetFields().Where(f => f.Name.StartsWith("m_listGroup")))
+        {
+            field.SetValue(game, new System.Collections.Generic.List<int> { ARAB_SCATTER, ARAB_J });
+        }
+        for (int i = 0; i < game.Reels.Count; i++)
+        {
+            game.m_stackedChoice[i] = new SlotsStackedChoice();
+            game.m_stackedChoice[i].Add(i < 3 ? ARAB_SCATTER : ARAB_J, 1);
+            game.m_stackedChoice[i].initSymbolGroups("Arab");
+        }
+        host.Click("ButtonSpin");
+        Assert.True(WaitFor(host, () => Popup(host, "FreeSpinsBegin"), 20));
+        Assert.Equal(12, game.Deck.Count(id => id == ARAB_SCATTER));
+        Assert.Equal(10, OldLevelCommonFunc.getFreeSpinCount());
     }
 
     [Fact]
