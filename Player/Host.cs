@@ -124,7 +124,7 @@ namespace Player
             return tr.parent == null ? "/" + tr.name : PathOf(tr.parent) + "/" + tr.name;
         }
 
-        /// <summary>What the screen shows: each reel's symbols, the active texts, the open pop-ups.</summary>
+        /// <summary>What the screen shows: each reel's symbols, the active texts, the sized sprites (the Arab gem meter), the open pop-ups.</summary>
         public string Screen()
         {
             StringBuilder sb = new StringBuilder();
@@ -149,16 +149,21 @@ namespace Player
             }
             List<string> listTexts = new List<string>();
             List<string> listPopups = new List<string>();
+            List<string> listBars = new List<string>();
             foreach (GameObject root in Engine.Roots())
             {
-                Collect(root.transform, listTexts, listPopups);
+                Collect(root.transform, listTexts, listPopups, listBars);
             }
             sb.Append("texts: ").Append(string.Join(" | ", listTexts)).Append('\n');
+            if (listBars.Count > 0)
+            {
+                sb.Append("bars: ").Append(string.Join(" | ", listBars)).Append('\n');
+            }
             sb.Append("popups: ").Append(string.Join(", ", listPopups)).Append('\n');
             return sb.ToString();
         }
 
-        static void Collect(Transform tr, List<string> listTexts, List<string> listPopups)
+        static void Collect(Transform tr, List<string> listTexts, List<string> listPopups, List<string> listBars)
         {
             if (!tr.gameObject.activeInHierarchy)
             {
@@ -175,9 +180,15 @@ namespace Player
             {
                 listPopups.Add(tr.name);
             }
+            // a sprite drawn at a width the code sets (the Arab gem meter)
+            SpriteRenderer bar = tr.GetComponent<SpriteRenderer>();
+            if (bar != null && bar.size.x > 0)
+            {
+                listBars.Add(tr.name + "=" + bar.size.x.ToString("0.#", CultureInfo.InvariantCulture));
+            }
             for (int i = 0; i < tr.childCount; i++)
             {
-                Collect(tr.GetChild(i), listTexts, listPopups);
+                Collect(tr.GetChild(i), listTexts, listPopups, listBars);
             }
         }
 
