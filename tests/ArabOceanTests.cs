@@ -9,7 +9,7 @@ using UnityEngine;
 public class ArabOceanTests
 {
     // Ocean's symbol ids (Assets/Themes/Ocean/LevelInfo.json)
-    const int TEN = 0, J = 1, K = 3, WILD = 9, BONUS = 13;
+    const int TEN = 0, J = 1, K = 3, WILD = 9, SCATTER = 12, BONUS = 13;
 
     static Host NewHost()
     {
@@ -153,6 +153,18 @@ public class ArabOceanTests
             Assert.True(strReel == "reel 2: Wild Wild Wild" || !bWild, strReel);
         }
         Assert.True(bWild);
+    }
+
+    [Fact]
+    public void OceanThreeScattersGiveFifteenFreeSpins()
+    {
+        Host host = NewHost();
+        host.EnterTheme("Ocean", 1);
+        // one scatter a reel is kept (the others are redrawn): on reels 0, 1 and 3
+        Rig(new[] { SCATTER, 10, TEN, 1 }, new[] { SCATTER, 10, TEN, 1 }, new[] { K, 1 }, new[] { SCATTER, 10, TEN, 1 }, new[] { J, 1 });
+        host.Click("ButtonSpin");
+        Assert.True(WaitFor(host, () => Popup(host, "FreeSpinsBegin"), 20));
+        Assert.Equal(15, OldLevelCommonFunc.getFreeSpinCount());
     }
 
     [Fact]
