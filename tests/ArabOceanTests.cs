@@ -4,6 +4,7 @@ using System.Linq;
 using DalnoTo;
 using Player;
 using UnityEngine;
+using static FreshLevel;
 
 // Arab and Ocean (issue 10), played through the Player's host.
 public class ArabOceanTests
@@ -18,47 +19,6 @@ public class ArabOceanTests
             + "LevelDataHandler.m_mapThemeData.Arab = nil; LevelDataHandler.m_mapThemeData.Ocean = nil; Config.RELEASE_VERSION = true; "
             + "Util.m_nBigWinCount = 0; Util.m_nRatePopBigWinNum = 1000; ShopPop.m_nShowCount = 0; RateUsPop.m_nShowCount = 0");
         return host;
-    }
-
-    static SlotsRandomChoice[] Rig(params int[][] arrReels)
-    {
-        SlotsRandomChoice[] arrOld = SlotsGame.instance.choice;
-        SlotsGame.instance.choice = new SlotsRandomChoice[arrReels.Length];
-        for (int i = 0; i < arrReels.Length; i++)
-        {
-            SlotsGame.instance.choice[i] = new SlotsRandomChoice();
-            for (int k = 0; k < arrReels[i].Length; k += 2)
-            {
-                SlotsGame.instance.choice[i].Add(arrReels[i][k], arrReels[i][k + 1]);
-            }
-        }
-        return arrOld;
-    }
-
-    static string Line(Host host, string strStart)
-    {
-        return host.Screen().Split('\n').First(s => s.StartsWith(strStart));
-    }
-
-    static bool Popup(Host host, string strName)
-    {
-        return Line(host, "popups").Contains(strName);
-    }
-
-    static string Text(Host host, string strNode)
-    {
-        string strTexts = Line(host, "texts: ").Substring("texts: ".Length);
-        string strItem = strTexts.Split(" | ").FirstOrDefault(s => s.StartsWith(strNode + "="));
-        return strItem == null ? null : strItem.Substring(strNode.Length + 1);
-    }
-
-    static bool WaitFor(Host host, Func<bool> cond, float fSeconds)
-    {
-        for (float t = 0; t < fSeconds && !cond(); t += 0.1f)
-        {
-            host.Wait(0.1f);
-        }
-        return cond();
     }
 
     // Spins until the pop-up shows (up to nSpins spins).

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using DalnoTo;
 using Player;
 using UnityEngine;
+using static FreshLevel;
 
 // The jobs of the slot game, played on GodOfWealth through the Player's host.
 public class GodOfWealthTests
@@ -34,35 +35,6 @@ public class GodOfWealthTests
         return OldLevelCommonFunc.getCoin();
     }
 
-    // Each reel draws from {id, weight, id, weight, ...}, filled as ChoiceCommonFunc fills them; returns the old tables.
-    static SlotsRandomChoice[] Rig(params int[][] arrReels)
-    {
-        SlotsRandomChoice[] arrOld = SlotsGame.instance.choice;
-        SlotsGame.instance.choice = new SlotsRandomChoice[arrReels.Length];
-        for (int i = 0; i < arrReels.Length; i++)
-        {
-            SlotsGame.instance.choice[i] = new SlotsRandomChoice();
-            for (int k = 0; k < arrReels[i].Length; k += 2)
-            {
-                SlotsGame.instance.choice[i].Add(arrReels[i][k], arrReels[i][k + 1]);
-            }
-        }
-        return arrOld;
-    }
-
-    // A line of the screen print ("coins", "popups", "reel 2"...), or the text of an active text node.
-    static string Line(Host host, string strStart)
-    {
-        return host.Screen().Split('\n').First(s => s.StartsWith(strStart));
-    }
-
-    static string Text(Host host, string strNode)
-    {
-        string strTexts = Line(host, "texts: ").Substring("texts: ".Length);
-        string strItem = strTexts.Split(" | ").FirstOrDefault(s => s.StartsWith(strNode + "="));
-        return strItem == null ? null : strItem.Substring(strNode.Length + 1);
-    }
-
     static string DeckLine(int nReel)
     {
         SlotsGame game = SlotsGame.instance;
@@ -72,15 +44,6 @@ public class GodOfWealthTests
             arrNames[k] = game.GetSymbol(game.Deck[game.RowCount * nReel + k]).prfab.name;
         }
         return "reel " + nReel + ": " + string.Join(" ", arrNames);
-    }
-
-    static void WaitFor(Host host, Func<bool> cond, float fSeconds)
-    {
-        for (float t = 0; t < fSeconds && !cond(); t += 0.1f)
-        {
-            host.Wait(0.1f);
-        }
-        Assert.True(cond());
     }
 
     // What the deck pays by the level's lines and rewards: the run from reel 0 of its symbol, wilds standing in.
@@ -108,7 +71,7 @@ public class GodOfWealthTests
         SlotsRandomChoice[] arrOld = Rig(new[] { SCATTER, 50, TEN, 1 }, new[] { J, 1 }, new[] { SCATTER, 50, TEN, 1 }, new[] { Q, 1 }, new[] { SCATTER, 50, TEN, 1 });
         host.Click("ButtonSpin");
         SlotsGame.instance.choice = arrOld;
-        WaitFor(host, () => Line(host, "popups").Contains("FreeSpinsBegin"), 20);
+        Assert.True(WaitFor(host, () => Line(host, "popups").Contains("FreeSpinsBegin"), 20));
         Assert.Equal(10, OldLevelCommonFunc.getTotalFreeSpinCount());
         host.Click("FreeSpinsBegin/ButtonStart");
     }
@@ -122,7 +85,7 @@ public class GodOfWealthTests
         double fWin = 0;
         for (int n = 0; n < 20 && fWin == 0; n++)
         {
-            WaitFor(host, () => SlotsGame.instance.Spinable(), 5);
+            Assert.True(WaitFor(host, () => SlotsGame.instance.Spinable(), 5));
             double fCoins = Coins();
             host.Click("ButtonSpin");
             Assert.Equal(fCoins - 1000, Coins());
@@ -232,7 +195,7 @@ public class GodOfWealthTests
         Rig(new[] { K, 1 }, new[] { K, 1 }, new[] { K, 1 }, new[] { Q, 1 }, new[] { J, 1 });
         double fCoins = Coins();
         host.Click("ButtonSpin");
-        WaitFor(host, () => Line(host, "popups").Contains("BigWin"), 8);
+        Assert.True(WaitFor(host, () => Line(host, "popups").Contains("BigWin"), 8));
 
         host.Click("BigWin/ButtonCollect");
         Assert.Equal("20,000", Text(host, "TextWinCoins"));
@@ -240,7 +203,7 @@ public class GodOfWealthTests
         host.Click("BigWin/ButtonCollect");
         Assert.DoesNotContain("BigWin", Line(host, "popups"));
         Assert.Equal(fCoins - 1000 + 20000, Coins());
-        WaitFor(host, () => SlotsGame.instance.Spinable(), 5);
+        Assert.True(WaitFor(host, () => SlotsGame.instance.Spinable(), 5));
     }
 
     [Fact]
@@ -252,9 +215,9 @@ public class GodOfWealthTests
         // God of Wealth everywhere: five of a kind, then an epic win
         Rig(new[] { GOD, 1 }, new[] { GOD, 1 }, new[] { GOD, 1 }, new[] { GOD, 1 }, new[] { GOD, 1 });
         host.Click("ButtonSpin");
-        WaitFor(host, () => Line(host, "popups").Contains("FiveOfKind"), 8);
+        Assert.True(WaitFor(host, () => Line(host, "popups").Contains("FiveOfKind"), 8));
         host.Click("FiveOfKind/ButtonCollect");
-        WaitFor(host, () => Line(host, "popups").Contains("EpicWin"), 8);
+        Assert.True(WaitFor(host, () => Line(host, "popups").Contains("EpicWin"), 8));
         host.Click("EpicWin/ButtonCollect");
         Assert.Equal(0, Lua("RateUsPop.m_nShowCount"));
         host.Click("EpicWin/ButtonCollect");
@@ -283,7 +246,7 @@ public class GodOfWealthTests
         host.Wait(1f);
         Assert.Equal("reel 4: Wild Wild Wild", Line(host, "reel 4"));
 
-        WaitFor(host, () => Line(host, "popups").Contains("FreeSpinsEnd"), 120);
+        Assert.True(WaitFor(host, () => Line(host, "popups").Contains("FreeSpinsEnd"), 120));
         double fSession = OldLevelCommonFunc.getFreeSpinTotalWin();
         Assert.True(fSession > 0);
         Assert.Equal(fSession.ToString("N0", CultureInfo.InvariantCulture), Text(host, "TextWinCoins"));
@@ -337,7 +300,7 @@ public class GodOfWealthTests
         Host host = NewHost();
         host.EnterTheme(THEME, 5);
         StartFreeSpins(host);
-        WaitFor(host, () => SlotsGame.instance.gameResult.FreeSpinCount == 2 && !SlotsGame.instance.InSpin, 20);
+        Assert.True(WaitFor(host, () => SlotsGame.instance.gameResult.FreeSpinCount == 2 && !SlotsGame.instance.InSpin, 20));
         int nTotal = SlotsGame.instance.gameResult.FreeSpinTotalCount;
 
         host.EnterTheme(THEME, 5);
@@ -345,6 +308,6 @@ public class GodOfWealthTests
         Assert.Equal(2, SlotsGame.instance.gameResult.FreeSpinCount);
         Assert.Equal("reel 4: Wild Wild Wild", Line(host, "reel 4"));
         Assert.Equal((nTotal - 2) + "/" + nTotal, Text(host, "ValueFreeSpinNum"));
-        WaitFor(host, () => SlotsGame.instance.gameResult.FreeSpinCount == 3, 10);
+        Assert.True(WaitFor(host, () => SlotsGame.instance.gameResult.FreeSpinCount == 3, 10));
     }
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using System.IO;
 using DalnoTo;
 using Player;
+using static FreshLevel;
 
 // 3X3_Irish: two-row big symbols, mixed bar/seven lines, the clover, gem jackpots unlocked by bet, pools per theme.
 public class IrishTests
@@ -11,18 +11,7 @@ public class IrishTests
     // A player past the new-player tier on a fresh Irish save: the 95 tier, the first bet (1,000), empty pools.
     static Host Enter(int nSeed)
     {
-        Host host = new Host(Host.FindProjectRoot(), Path.Combine(Path.GetTempPath(), "IrishTests"));
-        BootBehaviour.luaEnv.DoString("LevelDataHandler.m_nTotalSpinNum = math.max(LevelDataHandler.m_nTotalSpinNum, 50) "
-            + "LevelDataHandler.m_mapThemeData['" + THEME + "'] = nil DBHandler.m_fCoin = math.max(DBHandler.m_fCoin, 1000000)");
-        host.EnterTheme(THEME, nSeed);
-        return host;
-    }
-
-    // Deck from symbol names, reel by reel, each reel bottom row first.
-    static List<int> Deck(params string[] names)
-    {
-        List<Symbol> listSymbols = SlotsGame.instance.Symbols;
-        return new List<string>(names).ConvertAll(strName => listSymbols.FindIndex(s => s.prfab.name == strName));
+        return FreshLevel.EnterPastNewPlayer(THEME, nSeed);
     }
 
     [Fact]

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using DalnoTo;
 using Player;
+using static FreshLevel;
 
 // 3X3_Mardigras: big, null and wild stacks, mixed lines, wheel markers, the three-wheel bonus and its resume, Simulation.
 public class MardigrasTests
@@ -14,18 +15,7 @@ public class MardigrasTests
     // A player past the new-player tier on a fresh Mardigras save: the 95 tier and the first bet (1,000).
     static Host Enter(int nSeed)
     {
-        Host host = new Host(Host.FindProjectRoot(), Path.Combine(Path.GetTempPath(), "MardigrasTests"));
-        BootBehaviour.luaEnv.DoString("LevelDataHandler.m_nTotalSpinNum = math.max(LevelDataHandler.m_nTotalSpinNum, 50) "
-            + "LevelDataHandler.m_mapThemeData['" + THEME + "'] = nil DBHandler.m_fCoin = math.max(DBHandler.m_fCoin, 1000000)");
-        host.EnterTheme(THEME, nSeed);
-        return host;
-    }
-
-    // Deck from symbol names, reel by reel, each reel bottom row first.
-    static List<int> Deck(params string[] names)
-    {
-        List<Symbol> listSymbols = SlotsGame.instance.Symbols;
-        return new List<string>(names).ConvertAll(strName => listSymbols.FindIndex(s => s.prfab.name == strName));
+        return FreshLevel.EnterPastNewPlayer(THEME, nSeed);
     }
 
     [Fact]

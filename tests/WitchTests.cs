@@ -3,6 +3,7 @@ using System.IO;
 using DalnoTo;
 using Player;
 using UnityEngine;
+using static FreshLevel;
 
 public class WitchTests
 {
@@ -34,16 +35,6 @@ public class WitchTests
         }
     }
 
-    static void DrawOnReel(int nReel, params int[] arrIdWeights)
-    {
-        SlotsRandomChoice choice = SlotsGame.instance.choice[nReel];
-        choice.Clear();
-        for (int i = 0; i < arrIdWeights.Length; i += 2)
-        {
-            choice.Add(arrIdWeights[i], arrIdWeights[i + 1]);
-        }
-    }
-
     // half the cells magic balls, no line wins: pumpkins and potions on alternate reels
     static void DrawBalls()
     {
@@ -57,20 +48,6 @@ public class WitchTests
     {
         host.Click("ButtonSpin");
         WaitForResult(host);
-    }
-
-    // waits for a spin (the one running, or the next one the game starts itself) to be paid
-    static void WaitForResult(Host host)
-    {
-        SlotsGame game = SlotsGame.instance;
-        for (int i = 0; i < 1000 && !game.InSpin; i++)
-        {
-            host.Wait(Host.FrameTime);
-        }
-        for (int i = 0; i < 1000 && game.InSpin; i++)
-        {
-            host.Wait(Host.FrameTime);
-        }
     }
 
     // closes the big, mega or epic win splash of a result (skip, then collect)
