@@ -54,6 +54,14 @@ namespace Player
             Wait(FrameTime);
         }
 
+        /// <summary>Quits as Unity's player does: the scene is destroyed (OnDestroy hands the end to the lobby), then Lua closes.</summary>
+        public void Quit()
+        {
+            Engine.Reset();
+            BootBehaviour.luaEnv.Dispose();
+            BootBehaviour.luaEnv = null;
+        }
+
         public void Wait(float fSeconds)
         {
             int nFrames = Math.Max(1, (int)Math.Round(fSeconds / FrameTime));

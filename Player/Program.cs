@@ -22,6 +22,7 @@ namespace Player
                 }
                 Console.WriteLine(strOut);
             }
+            host.Quit();
             return 0;
         }
     }

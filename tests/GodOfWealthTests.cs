@@ -310,4 +310,23 @@ public class GodOfWealthTests
         Assert.Equal((nTotal - 2) + "/" + nTotal, Text(host, "ValueFreeSpinNum"));
         Assert.True(WaitFor(host, () => SlotsGame.instance.gameResult.FreeSpinCount == 3, 10));
     }
+
+    [Fact]
+    public void QuittingDuringFreeSpinsResumesThemAndTheCoinsOnTheNextBoot()
+    {
+        Host host = NewHost();
+        host.EnterTheme(THEME, 5);
+        StartFreeSpins(host);
+        Assert.True(WaitFor(host, () => SlotsGame.instance.gameResult.FreeSpinCount == 2 && !SlotsGame.instance.InSpin, 20));
+        int nTotal = SlotsGame.instance.gameResult.FreeSpinTotalCount;
+        double fCoins = Coins(), fSession = OldLevelCommonFunc.getFreeSpinTotalWin();
+
+        host.Quit();
+        host = new Host(Host.FindProjectRoot(), Path.Combine(Path.GetTempPath(), "GodOfWealthTests"));
+        host.EnterTheme(THEME, 5);
+        Assert.Equal(fCoins, Coins());
+        Assert.Equal(fSession, OldLevelCommonFunc.getFreeSpinTotalWin());
+        Assert.Equal(nTotal, SlotsGame.instance.gameResult.FreeSpinTotalCount);
+        Assert.Equal(2, SlotsGame.instance.gameResult.FreeSpinCount);
+    }
 }

@@ -1,4 +1,4 @@
--- The player's wallet and profile, kept for the life of the program
+-- The player's wallet and profile, saved at the end of every spin (Util.saveLobby)
 DBHandler =
 {
     m_fCoin = 1000000,
@@ -26,11 +26,12 @@ function DBHandler:addSpinCoin(fNum)
     self:addCoin(fNum)
 end
 
--- Nothing to write out; the richest balance seen is kept for the level data
+-- Keeps the richest balance seen for the level data, then writes the save
 function DBHandler:endSpin()
     if self.m_fCoin > LevelDataHandler:getPlayerMaxCoins() then
         LevelDataHandler:setPlayerMaxCoins(self.m_fCoin)
     end
+    Util.saveLobby()
 end
 
 function DBHandler:getExp()

@@ -133,6 +133,7 @@ function LevelDataHandler:GetCurTotalBet(strKey)
     return nBet
 end
 
--- Values live in these tables; nothing to write out
+-- The values are written with DBHandler's to the lobby's save
 function LevelDataHandler:endSpin()
+    Util.saveLobby()
 end

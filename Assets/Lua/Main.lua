@@ -6,3 +6,5 @@ require "GameLevelUtil"
 require "Util"
 require "LobbyUI"
 require "AudioHandler"
+
+Util.loadLobby()
