@@ -41,6 +41,12 @@ namespace Player
             return strDir ?? Directory.GetCurrentDirectory();
         }
 
+        /// <summary>A theme is a folder of Assets/Themes.</summary>
+        public static bool HasTheme(string strTheme)
+        {
+            return Directory.Exists(Path.Combine(Engine.ProjectRoot, "Assets", "Themes", strTheme));
+        }
+
         /// <summary>Enters a theme: the lobby's Scene.themeKey, then the slot scene; a seed makes the run repeatable.</summary>
         public void EnterTheme(string strTheme, int nSeed = -1)
         {
@@ -220,6 +226,10 @@ namespace Player
                 case "show":
                     return Screen();
                 case "theme":
+                    if (words.Length > 1 && !HasTheme(words[1]))
+                    {
+                        return "no theme " + words[1];
+                    }
                     EnterTheme(words.Length > 1 ? words[1] : m_strTheme, words.Length > 2 ? int.Parse(words[2]) : -1);
                     return "ok";
                 case "quit":

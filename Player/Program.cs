@@ -10,7 +10,13 @@ namespace Player
         {
             string strRoot = Host.FindProjectRoot();
             Host host = new Host(strRoot, Path.Combine(strRoot, "Saves"));
-            host.EnterTheme(args.Length > 0 ? args[0] : "GodOfWealth", args.Length > 1 ? int.Parse(args[1]) : -1);
+            string strTheme = args.Length > 0 ? args[0] : "GodOfWealth";
+            if (!Host.HasTheme(strTheme))
+            {
+                Console.WriteLine("no theme " + strTheme);
+                return 1;
+            }
+            host.EnterTheme(strTheme, args.Length > 1 ? int.Parse(args[1]) : -1);
             Console.WriteLine("ready: " + host.m_strTheme);
             string strLine;
             while ((strLine = Console.ReadLine()) != null)

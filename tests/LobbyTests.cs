@@ -35,4 +35,14 @@ public class LobbyTests
         EnterLobbyTheme("LobbyTestA");
         Assert.Equal(listBets[2], OldLevelCommonFunc.GetCurTotalBet());
     }
+
+    [Fact]
+    public void ANameWithNoThemeFolderLeavesThePlayerInItsTheme()
+    {
+        Host host = new Host(Host.FindProjectRoot(), Path.Combine(Path.GetTempPath(), "LobbyTests"));
+        host.EnterTheme("Zeus", 1);
+        Assert.Equal("no theme Nowhere", host.Execute("theme Nowhere"));
+        Assert.Equal("Zeus", host.m_strTheme);
+        Assert.Equal("Zeus", OldLevelCommonFunc.m_strThemeKey);
+    }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using DalnoTo;
 using Player;
@@ -59,6 +60,14 @@ public class TestVideoTests
         Assert.Equal(0, scene.m_nAutoSpinNum);
         Assert.Equal(fCoins - 5, OldLevelCommonFunc.getCoin());
         Assert.Equal("", host.Screen().Split("popups: ")[1].Trim());
+
+        // leaving the demo runs SceneSlotGame.OnDestroy to its end: the scene gives it the pop-up parents
+        StringWriter log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(log);
+        host.EnterTheme("GodOfWealth");
+        Console.SetOut(stdout);
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]
