@@ -70,8 +70,12 @@ public class LevelCommonFunctions
             bool bFlag = PixieFunc.isReelCanStartDeck(nReelID);
             return bFlag;
         }
-        if (game.m_enumLevelType == enumLEVELTYPE.enumLevelType_TigerDragonTestVideo)
-            return TigerDragonTestVideoFunc.isReelCanStartDeck(nReelID);
+        bool bTigerDragonTestVideoFlag = game.m_enumLevelType == enumLEVELTYPE.enumLevelType_TigerDragonTestVideo;
+        if (bTigerDragonTestVideoFlag)
+        {
+            bool bFlag = TigerDragonTestVideoFunc.isReelCanStartDeck(nReelID);
+            return bFlag;
+        }
 
         return true;
     }
@@ -1684,8 +1688,11 @@ public class LevelCommonFunctions
         {
             bStopFlag = TroyFunc.isStopReel(nReelID);
         }
-        if (game.m_enumLevelType == enumLEVELTYPE.enumLevelType_TigerDragonTestVideo)
+        bool bTigerDragonTestVideoFlag = game.m_enumLevelType == enumLEVELTYPE.enumLevelType_TigerDragonTestVideo;
+        if (bTigerDragonTestVideoFlag)
+        {
             bStopFlag = TigerDragonTestVideoFunc.isStopReel(nReelID);
+        }
         return bStopFlag;
     }
 

@@ -720,8 +720,11 @@ namespace DalnoTo
 				int nValue = TigerDragonFunc.checkBigSymbolIdx(this.ID, SymbolIdx, nIndex);
 				return nValue;
 			}
-			if (this.game.m_enumLevelType == enumLEVELTYPE.enumLevelType_TigerDragonTestVideo)
-				return TigerDragonTestVideoFunc.checkBigSymbolIdx (this.ID, SymbolIdx, nIndex);
+			bool bTigerDragonTestVideoFlag = this.game.m_enumLevelType == enumLEVELTYPE.enumLevelType_TigerDragonTestVideo;
+			if (bTigerDragonTestVideoFlag) {
+				int nValue = TigerDragonTestVideoFunc.checkBigSymbolIdx (this.ID, SymbolIdx, nIndex);
+				return nValue;
+			}
 			#endregion
 			#region Alice
 			bool bAliceFlag = this.game.m_enumLevelType == enumLEVELTYPE.enumLevelType_Alice;
@@ -886,7 +889,10 @@ namespace DalnoTo
 		public void SetSymbol (int y, int Value, bool bResultDeck, bool bMoveFlag = false, int nDeckKey = -1)
 		{	
 			//需要根据显示界面做相应调整
-			if (!bResultDeck || (game.m_enumLevelType != enumLEVELTYPE.enumLevelType_Zeus && game.m_enumLevelType != enumLEVELTYPE.enumLevelType_Pixie)) Value = checkBigSymbolIdx (Value, y);//修改big symbol
+			bool bBigSymbolFlag = !bResultDeck || (game.m_enumLevelType != enumLEVELTYPE.enumLevelType_Zeus && game.m_enumLevelType != enumLEVELTYPE.enumLevelType_Pixie);
+			if (bBigSymbolFlag) {
+				Value = checkBigSymbolIdx (Value, y);//修改big symbol
+			}
 			// Each check reads m_curSymbolIds[y - 1], so lower slots must already be updated.
 			// SymbolShiftDown shifts the lower slots before it sets the top one.
 			this.m_curSymbolIds [y] = Value;

@@ -1,20 +1,7 @@
-// Stands in for in-app billing: it only starts, and answers unpaid (no purchase ever succeeds, nothing can set one).
+// Stands in for in-app billing: LuaHelper.OpenIABInit starts it, and there is no store behind it (nothing is bought).
 public static class IabStandIn
 {
-    static bool m_bStarted;
-
-    public static bool Started
-    {
-        get { return m_bStarted; }
-    }
-
     public static void Init()
     {
-        m_bStarted = true;
-    }
-
-    public static bool Purchase(string strProductId)
-    {
-        return false;
     }
 }

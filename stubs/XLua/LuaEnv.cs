@@ -11,13 +11,10 @@ namespace XLua
 {
     public class LuaEnv : IDisposable
     {
-        public delegate byte[] CustomLoader(ref string filepath);
-
         static List<Action<LuaEnv, ObjectTranslator>> s_listIniters = new List<Action<LuaEnv, ObjectTranslator>>();
 
         internal KLua m_lua;
         internal ConcurrentQueue<int> m_queueReleased = new ConcurrentQueue<int>();
-        List<CustomLoader> m_listLoaders = new List<CustomLoader>();
         public ObjectTranslator translator;
         public LuaTable Global;
 
@@ -53,46 +50,23 @@ namespace XLua
             }
         }
 
-        public void AddLoader(CustomLoader loader)
-        {
-            m_listLoaders.Add(loader);
-        }
-
-        static byte[] LoadFromAssets(ref string filepath)
-        {
-            string path = Path.Combine(UnityEngine.Engine.ProjectRoot, "Assets", "Lua", filepath.Replace('.', '/') + ".lua");
-            if (!File.Exists(path))
-            {
-                return null;
-            }
-            filepath = path;
-            return File.ReadAllBytes(path);
-        }
-
-        // package.searchers entry: the added loaders, then Assets/Lua/<name>.lua under the host's project root.
+        // package.searchers entry: Assets/Lua/<name>.lua under the host's project root.
         int Searcher(IntPtr L)
         {
             KLua lua = KLua.FromIntPtr(L);
             string name = lua.ToString(1, false);
-            List<CustomLoader> listLoaders = new List<CustomLoader>(m_listLoaders);
-            listLoaders.Add(LoadFromAssets);
-            foreach (CustomLoader loader in listLoaders)
+            string path = Path.Combine(UnityEngine.Engine.ProjectRoot, "Assets", "Lua", name.Replace('.', '/') + ".lua");
+            if (!File.Exists(path))
             {
-                string filepath = name;
-                byte[] aBytes = loader(ref filepath);
-                if (aBytes == null)
-                {
-                    continue;
-                }
-                if (lua.LoadBuffer(aBytes, "@" + filepath) != LuaStatus.OK)
-                {
-                    return LuaDLL.Lua.luaL_error(L, "error loading module " + name + ": " + lua.ToString(-1, false));
-                }
-                lua.PushString(filepath);
-                return 2;
+                lua.PushString("\n\tno Assets/Lua/" + name.Replace('.', '/') + ".lua under " + UnityEngine.Engine.ProjectRoot);
+                return 1;
             }
-            lua.PushString("\n\tno Assets/Lua/" + name.Replace('.', '/') + ".lua under " + UnityEngine.Engine.ProjectRoot);
-            return 1;
+            if (lua.LoadBuffer(File.ReadAllBytes(path), "@" + path) != LuaStatus.OK)
+            {
+                return LuaDLL.Lua.luaL_error(L, "error loading module " + name + ": " + lua.ToString(-1, false));
+            }
+            lua.PushString(path);
+            return 2;
         }
 
         // Indexes the value on top of the stack by key (metamethods included), leaving the result in its place.
