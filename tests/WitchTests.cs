@@ -81,6 +81,19 @@ public class WitchTests
         return listBalls;
     }
 
+    // what the stuck balls pay: their coins, a bonus ball its jackpot
+    static double StuckValue(List<string> listBalls)
+    {
+        WitchLevelUI ui = SceneSlotGame.instance.m_uiWitchLevel;
+        double fValue = 0;
+        foreach (string strBall in listBalls)
+        {
+            int nValue = int.Parse(strBall.Split('=')[1]);
+            fValue += nValue == -1 ? ui.getWitchMiniValue() : nValue == -2 ? ui.getWitchMinorValue() : nValue == -3 ? ui.getWitchMajorValue() : nValue;
+        }
+        return fValue;
+    }
+
     [Fact]
     public void WitchWildsLandTwoOrThreeHigh()
     {
@@ -135,13 +148,7 @@ public class WitchTests
             DrawOnly(PUMPKIN, 1);
             WaitForResult(host);
         }
-        WitchLevelUI ui = SceneSlotGame.instance.m_uiWitchLevel;
-        double fExpected = 0;
-        foreach (string strBall in listBalls)
-        {
-            int nValue = int.Parse(strBall.Split('=')[1]);
-            fExpected += nValue == -1 ? ui.getWitchMiniValue() : nValue == -2 ? ui.getWitchMinorValue() : nValue == -3 ? ui.getWitchMajorValue() : nValue;
-        }
+        double fExpected = StuckValue(listBalls);
         Assert.Equal(fExpected, game.gameResult.m_fNonLineBonusWin, 0);
         Assert.Equal(fCoins + fExpected, OldLevelCommonFunc.getCoin(), 0);
         host.Wait(4f);
@@ -180,6 +187,19 @@ public class WitchTests
         host.Click("JackpotEnd/ButtonCollect");
         host.Wait(1f);
         Assert.Null(Host.FindNode("JackpotEnd"));
+    }
+
+    [Fact]
+    public void TheRespinsEndPaysTheStuckBallsOnce()
+    {
+        Host host = Enter(GRAND_SEED);
+        DrawBalls();
+        SpinAndSettle(host);
+        // a ball in every cell fills the screen and ends the respins; the balls drawn under the stuck ones pay nothing
+        DrawOnly(BALL, 1);
+        WaitForResult(host);
+        Assert.Equal(15, StuckBalls().Count);
+        Assert.Equal(StuckValue(StuckBalls()), SlotsGame.instance.gameResult.m_fNonLineBonusWin, 0);
     }
 
     [Fact]

@@ -1406,7 +1406,6 @@ namespace DalnoTo
                 }
                 if (result.m_bRespinCompletedFlag)
                 {
-                    WitchFunc.CollectMagicBallCoins(ref deck, ref result, bSimulationFlag);
                     result.ReSpinCount = result.ReSpinTotalCount;
                 }
                 return;
