@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using DalnoTo;
@@ -213,6 +214,21 @@ public class SharedPathLevelsTests
         SetRange(deckFromReel1, 4, 1, ZEUS_1);
         SetRange(deckFromReel1, 8, 1, ZEUS_1);
         Assert.Equal(0, game.CheckSpinWin(deckFromReel1, new GameResult(), true).NewFreeSpinCount);
+    }
+
+    [Fact]
+    public void ZeusFreeSpinsCollectWhatTheirEndSplashShows()
+    {
+        Host host = Enter("Zeus", 87);
+        host.Click("ButtonSpin");
+        WaitFor(host, () => Host.FindNode("FreeSpinsBegin") != null);
+        host.Click("FreeSpinsBegin/ButtonStart");
+        // line wins of a bet over 30 lines leave fractions of a coin
+        FreshLevel.WaitFor(host, () => Host.FindNode("FreeSpinsEnd") != null, 300);
+        double fShown = double.Parse(FreshLevel.Text(host, "TextWinCoins"), NumberStyles.Number, CultureInfo.InvariantCulture);
+        double fCoins = OldLevelCommonFunc.getCoin();
+        host.Click("FreeSpinsEnd/ButtonCollect");
+        Assert.Equal(fCoins + fShown, OldLevelCommonFunc.getCoin());
     }
 
     const int LA_PANDA = 0, LA_A = 5, LA_K = 6, LA_Q = 7, LA_J = 8, LA_WILD = 9, LA_SCATTER = 10;

@@ -962,7 +962,7 @@ namespace DalnoTo
             SceneSlotGame.instance.m_fCurSpinWinCoins += fSpinWin;
             if (bInFreeSpin)
             {
-                OldLevelCommonFunc.addFreeSpinTotalWin((int)fSpinWin);
+                OldLevelCommonFunc.setFreeSpinTotalWin((int)Math.Round(gameResult.FreeSpinTotalWins));
                 if (gameResult.NewFreeSpinCount > 0)
                 {
                     SceneSlotGame.instance.m_bNeedPlayRetrigerSound = true;
