@@ -1,12 +1,13 @@
 using System.IO;
 using DalnoTo;
 using Player;
+using static FreshLevel;
 
 // LuckyVegas (issue 14): AnyBar/Any7 lines, a jackpot per symbol, pools saved in its data file, free spins.
 public class LuckyVegasTests
 {
     // ids in Themes/LuckyVegas/LevelInfo: 0-2 the sevens (Any7), 3-5 the bars (AnyBar), 9 Melon, 10 Wild, 11 Scatter
-    const int MELON = 9;
+    const int CHERRY = 7, LEMON = 8, MELON = 9;
     const int WILD = 10;
     const int SCATTER = 11;
 
@@ -44,6 +45,19 @@ public class LuckyVegasTests
         host.Wait(5);
     }
 
+    // collects the win splashes until the jackpot end splash shows
+    static void CollectUntilJackpotEnd(Host host)
+    {
+        for (int i = 0; i < 8 && !host.Screen().Contains("JackpotEnd"); i++)
+        {
+            foreach (string strSplash in new[] { "FiveOfKind", "BigWin", "BigWin", "EpicWin", "EpicWin" })
+            {
+                host.Click(strSplash + "/ButtonCollect");
+            }
+            host.Wait(3);
+        }
+    }
+
     [Fact]
     public void MixedSevensAndMixedBarsPayTheAnyRewards()
     {
@@ -77,20 +91,44 @@ public class LuckyVegasTests
         host.Click("ButtonSpin");
         host.Wait(5);
         GameResult result = SlotsGame.instance.gameResult;
-        // by then the pool has grown by the spin and by the first line's win (90 x line bet)
-        double fPoolAtWin = fPool + nBet * LuckyVegasLevelUI.SPIN_COEF + 90.0 * nBet / 20 * LuckyVegasLevelUI.SPIN_COEF;
-        Assert.Equal(nBet * 1 + fPoolAtWin, result.m_fJackPotBonusWin, 3);
+        // each of the 20 lines pays the bet and the pool, grown by the spin and by the line wins so far (90 x line bet each)
+        double fWin = 0;
+        for (int nLine = 1; nLine <= 20; nLine++)
+        {
+            fWin += nBet * 1 + fPool + nBet * LuckyVegasLevelUI.SPIN_COEF + nLine * 90.0 * nBet / 20 * LuckyVegasLevelUI.SPIN_COEF;
+        }
+        Assert.Equal(fWin, result.m_fJackPotBonusWin, 2);
         Assert.Equal((enumJackpotTYPE)(11 + MELON), result.m_enumJackpotType);
 
-        for (int i = 0; i < 8 && !host.Screen().Contains("JackpotEnd"); i++)
-        {
-            host.Click("FiveOfKind/ButtonCollect");
-            host.Click("EpicWin/ButtonCollect");
-            host.Click("EpicWin/ButtonCollect");
-            host.Wait(3);
-        }
+        CollectUntilJackpotEnd(host);
         Assert.Contains("JackpotEnd", host.Screen());
         Assert.Equal(0, LuckyVegasFunc.m_luckyVegasData.fJackPotValues[MELON]);
+    }
+
+    [Fact]
+    public void EveryJackpotLineOfASpinPaysAndShowsOnTheEndSplash()
+    {
+        Host host = Enter("LuckyVegasTestsJackpots");
+        int nBet = SceneSlotGame.instance.m_nTotalBet;
+        SlotsGame game = SlotsGame.instance;
+        host.Click("ButtonSpin");
+        // the reels stop on a row of cherries, one of lemons and one of melons: three jackpot lines
+        int[] arrRows = { CHERRY, LEMON, MELON };
+        for (int i = 0; i < 5; i++)
+        {
+            game.Deck.RemoveRange(3 * i, 3);
+            game.Deck.InsertRange(3 * i, arrRows);
+            game.Reels[i].ApplyResult(arrRows);
+        }
+        WaitForResult(host);
+        double fWin = 0;
+        foreach (int nId in arrRows)
+        {
+            fWin += nBet * LuckyVegasLevelUI.MULTI_VALUES[nId] + LuckyVegasFunc.m_luckyVegasData.fJackPotValues[nId];
+        }
+        Assert.Equal(fWin, game.gameResult.m_fJackPotBonusWin, 3);
+        CollectUntilJackpotEnd(host);
+        Assert.Contains("JackpotCherry=CHERRY JACKPOT | JackpotLemon=LEMON JACKPOT | JackpotMelon=MELON JACKPOT", host.Screen());
     }
 
     [Fact]

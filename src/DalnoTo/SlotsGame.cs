@@ -1200,7 +1200,6 @@ namespace DalnoTo
             int nReelCount = Reels.Count;
             int[] arrLineSymbols = new int[nReelCount];
             bool bLuckyVegas = m_enumLevelType == enumLEVELTYPE.enumLevelType_LuckyVegas;
-            bool bJackPotLine = false;
             float fBetPerLine = (float)SceneSlotGame.instance.m_nTotalBet / (float)Lines.Count;
             for (int i = 0; i < Lines.Count; i++)
             {
@@ -1326,9 +1325,9 @@ namespace DalnoTo
                 {
                     LuckyVegasLevelUI uiLuckyVegas = SceneSlotGame.instance.m_uiLuckyVegasLevel;
                     uiLuckyVegas.addSymbolJackPotValueByTotalWin(fWinGold, nLineSymbolIdx, bSimulationFlag);
-                    if (!bJackPotLine && !bMixed && nLastReel == nReelCount - 1 && !GetSymbol(nLineSymbolIdx).IsWild())
+                    if (!bMixed && nLastReel == nReelCount - 1 && !GetSymbol(nLineSymbolIdx).IsWild())
                     {
-                        bJackPotLine = uiLuckyVegas.CheckJackPotLine(i, nLineSymbolIdx, ref deck, ref result, bSimulationFlag);
+                        uiLuckyVegas.CheckJackPotLine(i, nLineSymbolIdx, ref deck, ref result, bSimulationFlag);
                     }
                 }
             }
