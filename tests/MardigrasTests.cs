@@ -152,13 +152,9 @@ public class MardigrasTests
         Assert.False(OldLevelCommonFunc.getBonusGameFlag());
     }
 
-    [Fact]
-    public void SimulationRunsTheLevelsOwnSimulation()
+    // runs the level's Simulation once and returns what it logged
+    static string SimulationLog(SlotsGame game)
     {
-        Enter(1);
-        SlotsGame game = SlotsGame.instance;
-        game.m_SimulationCount = 20000;
-        game.m_enumSimRateType = enumReturnRateTYPE.enumReturnType_Normal;
         StringWriter writer = new StringWriter();
         TextWriter old = Console.Out;
         Console.SetOut(writer);
@@ -170,12 +166,39 @@ public class MardigrasTests
         {
             Console.SetOut(old);
             game.m_SimulationCount = 0;
+            game.m_bSimulationSetMaxCoin = false;
         }
-        string strLog = writer.ToString();
+        return writer.ToString();
+    }
+
+    [Fact]
+    public void SimulationRunsTheLevelsOwnSimulation()
+    {
+        Enter(1);
+        SlotsGame game = SlotsGame.instance;
+        game.m_SimulationCount = 20000;
+        game.m_enumSimRateType = enumReturnRateTYPE.enumReturnType_Normal;
+        string strLog = SimulationLog(game);
         Assert.Contains("----WheelRotateSum---", strLog);
         Assert.True(game.resultTest.m_TestNonLineWinItem.Hit > 50);
         string strRate = strLog.Substring(strLog.IndexOf("returnRate-----: ") + 17, 6);
         float fRate = float.Parse(strRate, System.Globalization.CultureInfo.InvariantCulture);
         Assert.InRange(fRate, 0.5f, 1.2f);
+    }
+
+    [Fact]
+    public void BankruptSimulationLogsWhatEachPlayerWonOverTheSpinsPaid()
+    {
+        Enter(1);
+        SlotsGame game = SlotsGame.instance;
+        game.m_bSimulationSetMaxCoin = true;
+        game.m_nSimulationMaxCoins = 100;
+        game.m_nSimulationCoin0Count = 1;
+        game.m_SimulationCount = 20000;
+        game.m_enumSimRateType = enumReturnRateTYPE.enumReturnType_Normal;
+        // the first player spent its 100 coins: its wins fall short of the spins it paid for
+        string strLog = SimulationLog(game);
+        string strRate = strLog.Substring(strLog.IndexOf("BankruptReturnRate: --- ") + 24).Split('\n')[0];
+        Assert.InRange(float.Parse(strRate, System.Globalization.CultureInfo.InvariantCulture), 0.1f, 1f);
     }
 }

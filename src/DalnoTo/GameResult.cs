@@ -183,7 +183,8 @@ namespace DalnoTo
 
         /// <summary>
         /// Called as each spin starts. Closes a free-spin or respin session whose spins are all
-        /// played and returns true then; outside a session GameWin starts again from 0.
+        /// played and returns true then; outside a session GameWin starts again from 0, but a
+        /// simulation's result (with test counters) adds it up over the run.
         /// </summary>
         public bool Spin()
         {
@@ -202,7 +203,7 @@ namespace DalnoTo
                 ReSpinTotalCount = 0;
                 bSessionEnd = true;
             }
-            if (!InFreeSpin() && !InReSpin())
+            if (!InFreeSpin() && !InReSpin() && TestSymbols.Count == 0)
             {
                 GameWin = 0;
             }
