@@ -26,12 +26,12 @@ function DBHandler:addSpinCoin(fNum)
     self:addCoin(fNum)
 end
 
--- Keeps the richest balance seen for the level data, then writes the save
+-- Keeps the richest balance seen for the level data. The scene calls LevelDataHandler:endSpin right after this,
+-- and that writes the save with these values in it.
 function DBHandler:endSpin()
     if self.m_fCoin > LevelDataHandler:getPlayerMaxCoins() then
         LevelDataHandler:setPlayerMaxCoins(self.m_fCoin)
     end
-    Util.saveLobby()
 end
 
 function DBHandler:getExp()

@@ -133,7 +133,7 @@ function LevelDataHandler:GetCurTotalBet(strKey)
     return nBet
 end
 
--- The values are written with DBHandler's to the lobby's save
+-- Writes the lobby's save: these values and DBHandler's (every DBHandler:endSpin is followed by this call)
 function LevelDataHandler:endSpin()
     Util.saveLobby()
 end
