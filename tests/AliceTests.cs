@@ -4,6 +4,7 @@ using System.Linq;
 using DalnoTo;
 using Player;
 using UnityEngine;
+using static FreshLevel;
 
 public class AliceTests
 {
@@ -15,11 +16,6 @@ public class AliceTests
     static Host Enter(int nSeed, int nSimulationCount = 0)
     {
         return FreshLevel.Enter("Alice", nSeed, nSimulationCount, () => AliceFunc.m_AliceData = new AliceData());
-    }
-
-    static void Only(int nReel, int nId, int nFiller = -1)
-    {
-        FreshLevel.Only(nReel, nId, nFiller);
     }
 
     // a scatter on reels 1, 3 and 5 (the other cells Ten, J and Q: no line), then the pick on the middle scatter

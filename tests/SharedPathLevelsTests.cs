@@ -221,10 +221,10 @@ public class SharedPathLevelsTests
     {
         Host host = Enter("Zeus", 87);
         host.Click("ButtonSpin");
-        WaitFor(host, () => Host.FindNode("FreeSpinsBegin") != null);
+        Assert.True(FreshLevel.WaitFor(host, () => Host.FindNode("FreeSpinsBegin") != null, 20));
         host.Click("FreeSpinsBegin/ButtonStart");
         // line wins of a bet over 30 lines leave fractions of a coin
-        FreshLevel.WaitFor(host, () => Host.FindNode("FreeSpinsEnd") != null, 300);
+        Assert.True(FreshLevel.WaitFor(host, () => Host.FindNode("FreeSpinsEnd") != null, 300));
         double fShown = double.Parse(FreshLevel.Text(host, "TextWinCoins"), NumberStyles.Number, CultureInfo.InvariantCulture);
         double fCoins = OldLevelCommonFunc.getCoin();
         host.Click("FreeSpinsEnd/ButtonCollect");

@@ -3,6 +3,7 @@ using System.Linq;
 using DalnoTo;
 using Player;
 using UnityEngine;
+using static FreshLevel;
 
 public class ThreePigsTests
 {
@@ -14,11 +15,6 @@ public class ThreePigsTests
     static Host Enter(int nSeed, int nSimulationCount = 0)
     {
         return FreshLevel.Enter("ThreePigs", nSeed, nSimulationCount, () => ThreePigsFunc.m_ThreePigsData = new ThreePigsData());
-    }
-
-    static void Only(int nReel, int nId, int nFiller = -1)
-    {
-        FreshLevel.Only(nReel, nId, nFiller);
     }
 
     // one scatter a reel on reels 2-4; the other cells A, K and Q, so that they pay no line
