@@ -68,6 +68,12 @@ public class IrishTests
         Assert.Equal(5, result.Wins.Count);
         Assert.All(result.Wins, item => Assert.Equal(deck[4], item.m_nSymbolIdx));
         Assert.Equal(5 * 1000 / 9f, result.SpinWin, 1);
+
+        // a row of three clovers pays 20, two lines through two of them 3 each, four lines through one 1 each
+        deck = Deck("Null", "Clover", "Null", "Null", "Clover", "Null", "Null", "Clover", "Null");
+        result = SlotsGame.instance.CheckSpinWin(deck, new GameResult(), false);
+        Assert.Equal(7, result.Wins.Count);
+        Assert.Equal((20 + 2 * 3 + 4) * 1000 / 9f, result.SpinWin, 1);
     }
 
     [Fact]

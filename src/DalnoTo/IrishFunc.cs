@@ -154,7 +154,7 @@ namespace DalnoTo
             }
             
             int nRandomValue = UnityEngine.Random.Range(0, 2);
-            return nRandomValue;
+            return nSymbolID;
         }
 
         // 奖池游戏，检查是否捡中  宝石ID
@@ -377,7 +377,7 @@ namespace DalnoTo
                         fProfit = findSymbol.m_fRewards[HitCount - 1];
                         bMode = true;
                     }
-                    else if (four_lef)
+                    else if (four_lef || findSymbol.type == SymbolType.Irish4Leaf)
                     {
                         //四叶草元素
                         fProfit = findSymbol.m_fRewards[HitCount - 1];
