@@ -10,7 +10,7 @@ public class MardigrasTests
 {
     const string THEME = "3X3_Mardigras";
     // with this seed the first spin puts a wheel marker on every reel
-    const int WHEEL_SEED = 239;
+    const int WHEEL_SEED = 285;
 
     // A player past the new-player tier on a fresh Mardigras save: the 95 tier and the first bet (1,000).
     static Host Enter(int nSeed)
@@ -59,11 +59,18 @@ public class MardigrasTests
     public void MixedBarsAndMardigrasWithTheWildStackPayTheirLineWins()
     {
         Enter(1);
+        // three Mardigras lines through the wild stack, and two lines of mixed bars that the wilds join
         List<int> deck = Deck("BAR", "Mardigras", "Seven", "BigA3A_1", "BigA3A_2", "BigA3A_3", "GreenBar", "Mardigras", "Null");
         GameResult result = SlotsGame.instance.CheckSpinWin(deck, new GameResult(), false);
-        Assert.Equal(3, result.Wins.Count);
+        Assert.Equal(5, result.Wins.Count);
         Assert.All(result.Wins, item => Assert.True(item.m_bMixedAnyBar));
-        Assert.Equal(3 * 50 * 1000 / 9f, result.SpinWin, 1);
+        Assert.Equal((3 * 50 + 2 * 2) * 1000 / 9f, result.SpinWin, 1);
+
+        // three of one symbol pay its own reward
+        deck = Deck("Null", "Seven", "Null", "Null", "Seven", "Null", "Null", "Seven", "Null");
+        result = SlotsGame.instance.CheckSpinWin(deck, new GameResult(), false);
+        Assert.Single(result.Wins);
+        Assert.Equal(50 * 1000 / 9f, result.SpinWin, 1);
 
         deck = Deck("BAR", "Seven", "Null", "GreenBar", "Mask", "Null", "WineGloss", "Seven", "Null");
         result = SlotsGame.instance.CheckSpinWin(deck, new GameResult(), false);
@@ -92,6 +99,17 @@ public class MardigrasTests
             }
         }
         Assert.True(nMarkers > 0);
+
+        // a reel holds at most one marker, whatever the decks before it held
+        List<int> deck = Deck("Seven", "Seven", "Seven", "Seven", "Seven", "Seven", "Seven", "Seven", "Seven");
+        for (int n = 0; n < 50; n++)
+        {
+            MardigrasFunc.InitDeckSymbolInfos(ref deck, false);
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.True(Array.FindAll(MardigrasFunc.m_deckSymbolInfoFlags[(3 * i)..(3 * i + 3)], b => b).Length <= 1);
+            }
+        }
     }
 
     [Fact]
@@ -195,7 +213,7 @@ public class MardigrasTests
         game.m_nSimulationMaxCoins = 100;
         game.m_nSimulationCoin0Count = 1;
         game.m_SimulationCount = 20000;
-        game.m_enumSimRateType = enumReturnRateTYPE.enumReturnType_Normal;
+        game.m_enumSimRateType = enumReturnRateTYPE.enumReturnType_Rate50;
         // the first player spent its 100 coins: its wins fall short of the spins it paid for
         string strLog = SimulationLog(game);
         string strRate = strLog.Substring(strLog.IndexOf("BankruptReturnRate: --- ") + 24).Split('\n')[0];

@@ -162,6 +162,8 @@ namespace DalnoTo
         public static bool InitDeckSymbolInfos(ref List<int> result, bool bFreeSpinFlag)
         {
             SlotsGame game = SlotsGame.instance;
+            // No flag of an earlier deck is kept, on a free spin or on rows after a reel's marker.
+            Array.Clear(m_deckSymbolInfoFlags, 0, m_deckSymbolInfoFlags.Length);
             if (bFreeSpinFlag)
             {
                 return false;
@@ -767,7 +769,7 @@ namespace DalnoTo
 
                     }
                     else
-                    if(kindSym.type == SymbolType.WildHighLight)
+                    if(kindSym.type == SymbolType.Normal)
                     {
                         opMP = kindSym.m_fRewards[nHitCount - 1];
                         bNormalSymFlag = true;
@@ -952,7 +954,7 @@ namespace DalnoTo
             // Placeholder for the current player; it is overwritten on bankruptcy and a new
             // placeholder is appended.
             BankruptSpinNums.Add(bankruptParamtmp);
-            for (int i = 0; ; i++)
+            for (int i = 1; ; i++)
             {
                 // The run may pass SimulationCount to finish pending free spins, but never more
                 // than twice that count.
