@@ -9,7 +9,7 @@ public class WitchTests
 {
     // symbol ids of Assets/Themes/Witch/LevelInfo.json
     const int PUMPKIN = 0, POTION = 1, BROOM = 4, WILD = 5, BALL = 7, BIG_BROOM = 13, BIG3_OTHER = 16;
-    const int STACK_SEED = 7, BALL_SEED = 1, GRAND_SEED = 1, POOL_SEED = 1, FREE_SEED = 38, SAVE_SEED = 1;
+    const int STACK_SEED = 7, BALL_SEED = 1, GRAND_SEED = 1, POOL_SEED = 1, FREE_SEED = 38, SAVE_SEED = 4;
 
     static Host Enter(int nSeed)
     {
@@ -159,6 +159,30 @@ public class WitchTests
     }
 
     [Fact]
+    public void PastTwelveBallsARespinLeavesWhatIsNoBall()
+    {
+        Host host = Enter(BALL_SEED);
+        DrawBalls();
+        SpinAndSettle(host);
+        while (StuckBalls().Count < 12)
+        {
+            DrawOnly(PUMPKIN, 4, BALL, 1);
+            WaitForResult(host);
+        }
+        Assert.True(SlotsGame.instance.gameResult.InReSpin());
+        // a respin with no ball: every free cell keeps the potion drawn there
+        DrawOnly(POTION, 1);
+        WaitForResult(host);
+        for (int i = 0; i < SlotsGame.instance.Reels.Count; i++)
+        {
+            for (int j = 0; j < SlotsGame.instance.RowCount; j++)
+            {
+                Assert.True(SlotsGame.instance.Reels[i].isStickyPos(j, out _) || SlotsGame.instance.Reels[i].m_curSymbolIds[j] == POTION);
+            }
+        }
+    }
+
+    [Fact]
     public void FullScreenOfBallsPaysTheGrandOnceTheBetUnlocksIt()
     {
         Host host = Enter(GRAND_SEED);
@@ -266,5 +290,14 @@ public class WitchTests
         host.Wait(0.1f);
         Assert.True(SlotsGame.instance.gameResult.InReSpin());
         Assert.Equal(listBalls, StuckBalls());
+        // a bonus ball comes back with no coins of its own, as it was drawn
+        Assert.Contains(listBalls, strBall => strBall.Contains("=-"));
+        for (int i = 0; i < SlotsGame.instance.Reels.Count; i++)
+        {
+            foreach (StickySymbol sticky in SlotsGame.instance.Reels[i].m_listStickySymbol)
+            {
+                Assert.True(SymbolObjectPool.m_mapWitchMagicBallInfo[sticky.m_goSymbol].m_MagicBallData.m_nCoinValue >= 0);
+            }
+        }
     }
 }

@@ -29,7 +29,7 @@ namespace DalnoTo
                 }
             }
 
-            FileStream stream = File.Open(dataPath, FileMode.Open);
+            using FileStream stream = File.Open(dataPath, FileMode.Open);
             m_WitchData = (bf.Deserialize(stream) as WitchData);
             stream.Close();
             if (m_WitchData == null)
@@ -120,6 +120,10 @@ namespace DalnoTo
                     int nSymbolID = deck[nPos];
                     SymbolType nSymbolType = SlotsGame.instance.GetSymbol(nSymbolID).type;
                     bool bIsMagicBall = nSymbolType == SymbolType.WitchMagicBall;
+                    if (!bIsMagicBall)
+                    {
+                        continue;
+                    }
 
                     int nValue = UnityEngine.Random.Range(0, 100);
                     int nProbValue = nProb * nTotalMagicBallNum;
@@ -511,7 +515,7 @@ namespace DalnoTo
                 }
     
                 WitchMagicBallData tmpdata = new WitchMagicBallData();
-                tmpdata.m_nCoinValue = nCoinValue;
+                tmpdata.m_nCoinValue = nCoinValue > 0 ? nCoinValue : 0;
                 tmpdata.m_enumBallBonusType = (enumWitchBallBonusType)nCoinValue;
                 tmpdata.m_strBallBonusName = strInfo;
                 infoObj.m_MagicBallData = tmpdata;
