@@ -91,9 +91,13 @@ namespace DalnoTo
             if (bExistdata == false)
             {
                 SaveAliceData();
+                if (File.Exists(path) == false)
+                {
+                    return false;
+                }
             }
 
-            FileStream fileStream = File.Open(path, FileMode.Open);
+            using FileStream fileStream = File.Open(path, FileMode.Open);
             m_AliceData = binFormat.Deserialize(fileStream) as AliceData;
             if (m_AliceData == null)
             {

@@ -150,10 +150,14 @@ namespace DalnoTo
             if (!bFileExists)
             {
                 // SaveRedHatData returns without writing when the total bet is under 10, so on a
-                // fresh install at that bet the file can still be absent here.
+                // fresh install at that bet the file can still be absent here; the defaults stay.
                 SaveRedHatData();
+                if (!File.Exists(filePath))
+                {
+                    return false;
+                }
             }
-            FileStream file = File.Open(filePath, FileMode.Open);
+            using FileStream file = File.Open(filePath, FileMode.Open);
             // The binder limits which types may be created; a stream holding a different root type
             // yields null through the as cast.
             m_RedHatData = bf.Deserialize(file) as RedHatData;

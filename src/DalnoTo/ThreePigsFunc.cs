@@ -25,10 +25,13 @@ namespace DalnoTo {
             bool isFilsExist = System.IO.File.Exists(txtPath);
             if (!isFilsExist) {
                 SaveThreePigsData();
+                if (!System.IO.File.Exists(txtPath)) {
+                    return false;
+                }
             }
 
             //open
-            System.IO.FileStream file = System.IO.File.Open(txtPath, System.IO.FileMode.Open);
+            using System.IO.FileStream file = System.IO.File.Open(txtPath, System.IO.FileMode.Open);
             m_ThreePigsData = bf.Deserialize(file) as ThreePigsData;
             if (m_ThreePigsData == null) {
                 Debug.Log("--------error!!------");
