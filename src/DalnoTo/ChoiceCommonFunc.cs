@@ -75,15 +75,14 @@ namespace DalnoTo
             else
             {
                 // With fewer named groups than indices, a value such as 5 can name a group key
-                // that was never added; the log above does not stop the lookup that follows.
+                // that was never added; such a reel then uses the random group.
                 m_strCurSelGroupKey = this.GROUP_KEY[nGroupIndex];    
             }
             if(!m_mapSymbolGroupInfos.ContainsKey(m_strCurSelGroupKey))
             {
                 Debug.Log("----error!!!----");
+                m_strCurSelGroupKey = this.RANDOM_GROUP_KEY;
             }
-            // This indexer throws KeyNotFoundException when the key is absent; the log line only
-            // runs before it.
             GroupInfo gi = m_mapSymbolGroupInfos[m_strCurSelGroupKey];
             // Random.Range with ints excludes the upper bound, so the point lies in [0, total) as
             // GroupInfo.Choice requires. If the group total is 0, the point is 0 and Choice

@@ -1488,9 +1488,9 @@ public class LevelCommonFunctions
     }
 
     /// <summary>
-    /// Troy reel 0 always checks row 1. If the sticky symbol found there has no SpineEffect, rows
-    /// above are tried one by one by recursion until one has it. The search gives up once the row
-    /// passes -5.
+    /// Troy reel 0 always checks row 1 and no other row. Elsewhere, if the sticky symbol found
+    /// there has no SpineEffect, rows above are tried one by one by recursion until one has it.
+    /// The search gives up once the row passes -5.
     /// </summary>
     public static bool checkStickySymbolSpineAni(int nReelIndex, int nRow, int nEffectKey)
     {
@@ -1515,7 +1515,7 @@ public class LevelCommonFunctions
             }
             else
             {
-                while (true)
+                while (!bFlag2)
                 {
 
                     bFlag = checkStickySymbolSpineAni(nReelIndex, nRow - 1, nEffectKey);
