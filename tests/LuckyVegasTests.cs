@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using DalnoTo;
 using Player;
@@ -129,6 +130,16 @@ public class LuckyVegasTests
         Assert.Equal(fWin, game.gameResult.m_fJackPotBonusWin, 3);
         CollectUntilJackpotEnd(host);
         Assert.Contains("JackpotCherry=CHERRY JACKPOT | JackpotLemon=LEMON JACKPOT | JackpotMelon=MELON JACKPOT", host.Screen());
+    }
+
+    [Fact]
+    public void AFreeSpinLineOfWildsAloneIsNoJackpot()
+    {
+        Enter("LuckyVegasTestsWilds");
+        List<int> deck = new List<int>(new int[15]).ConvertAll(n => WILD);
+        GameResult result = new GameResult { FreeSpinTotalCount = 7, FreeSpinCount = 1 };
+        Assert.False(SceneSlotGame.instance.m_uiLuckyVegasLevel.CheckJackPotLine(0, WILD, ref deck, ref result, true));
+        Assert.Equal(0, result.m_fJackPotBonusWin);
     }
 
     [Fact]

@@ -280,8 +280,13 @@ namespace DalnoTo {
 			    }
 		    }
 		
+		    // A line of wilds alone names no jackpot symbol.
+		    if (nCurSymbolIdx == -1)
+		    {
+			    return false;
+		    }
+
 		    int nTotalBet = SceneSlotGame.instance.m_nTotalBet;
-		    // If every position is wild, nCurSymbolIdx stays -1 and this indexing throws.
 		    double fJackPotMultiValue = MULTI_VALUES[nCurSymbolIdx];
 		    double fWinBonus = nTotalBet * fJackPotMultiValue;
 
