@@ -108,6 +108,8 @@ public class ThreePigsTests
         Only(4, WOOD);
         host.Click("ButtonSpin");
         host.Wait(10f);
+        // the collect's end leaves spin off while the pick waits
+        Assert.False(SceneSlotGame.instance.btnSpin.interactable);
         host.Click("ButtonPick20");
         host.Wait(3f);
         ThreePigsData data = ThreePigsFunc.m_ThreePigsData;

@@ -73,6 +73,8 @@ namespace DalnoTo {
 
 
             ThreePigsFunc.m_bCollectPigTime = true; //停止左侧图标动画
+            // Set by the scatter check at 1.2 s, so the re-enable that runs after it leaves spin off.
+            bool bSplashWaiting = false;
             LeanTween.delayedCall(1.2f, () => {
                 ThreePigsFunc.m_bCollectPigTime = false;
                 bool isOneScatter = (SlotsGame.instance.SplashCount[1] == 1)
@@ -92,6 +94,7 @@ namespace DalnoTo {
                 }
 
                 if (isOneScatter || isTwoScatter) {
+                    bSplashWaiting = true;
                     if (SceneSlotGame.instance.btnSpin.interactable) {
                         SceneSlotGame.instance.btnSpin.interactable = false;
                     }
@@ -124,7 +127,7 @@ namespace DalnoTo {
             }
             LeanTween.delayedCall(fDelay, () => {
                 m_slotsGame.m_bAnimationTime = false;
-                if (!bCollectFilled) {
+                if (!bCollectFilled && !bSplashWaiting) {
                     //有slotsGame.m_bAnimationTime = false时 可打开spin
                     SceneSlotGame.instance.btnSpin.interactable = true;
                 }
