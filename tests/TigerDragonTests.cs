@@ -110,6 +110,18 @@ public class TigerDragonTests
     }
 
     [Fact]
+    public void ARevealWithNothingPendingOnAReelChecksTheWin()
+    {
+        Host host = Enter(1);
+        // the left wild fills its reel, the right reel still holds -100, the value after every reveal
+        TigerDragonLevelUI.m_nRespinLeftMoveValue = 0;
+        TigerDragonLevelUI.m_nRespinRightMoveValue = -100;
+        SceneSlotGame.instance.m_uiTigerDragonLevel.PlayReel0Reel4AniAndCheckWin();
+        host.Wait(0.6f);
+        Assert.False(SlotsGame.instance.m_bAnimationTime);
+    }
+
+    [Fact]
     public void ThreeScattersGiveEightFreeSpins()
     {
         Host host = Enter(FREE_SEED);

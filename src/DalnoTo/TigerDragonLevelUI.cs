@@ -145,7 +145,8 @@ namespace DalnoTo
         /// <summary>
         /// Slides the big wild on reel 0, or on reel 4 when nReelID is 4, by its stored offset,
         /// then rewrites that reel so the three big-wild parts fill rows 0 to 2. Returns false when
-        /// the offset is 0 because the wild already fills the reel.
+        /// the offset is 0 because the wild already fills the reel, or when it is outside -2..2
+        /// (-100: nothing pending), as the reel then does not move.
         /// </summary>
         bool PlayWildAni(int nReelID)
         {
@@ -226,7 +227,8 @@ namespace DalnoTo
                     v2.y += 2 * m_slotsGame.m_fSymbolHeight;
                     break;
                 default:
-                    break;
+                    // -100 or any other value outside -2..2: the reel does not move.
+                    return false;
             }
             goBigGame.transform.SetParent(m_slotsGame.Reels[nReelID].transform);
             LTDescr ltDes = LeanTween.moveLocalY(goBigGame, v2.y, fTime).setEase(LeanTweenType.easeInOutQuad);

@@ -207,8 +207,6 @@ namespace DalnoTo
             int nMoveValue = m_nRespinLeftMoveValue;
             if (nReelID == 4)
                 nMoveValue = m_nRespinRightMoveValue;
-            // With the start value of -100 the switch below leaves goTemp null, so the code after
-            // it dereferences null.
             if (nMoveValue == 0)  // 表示该轴不动了
                 return false;
             float fDur = 0.36f;
@@ -279,7 +277,8 @@ namespace DalnoTo
                     vTargetPos.y += 2 * m_slotsGame.m_fSymbolHeight;
                     break;
                 default:
-                    break;
+                    // -100 or any other value outside -2..2: the reel does not move.
+                    return false;
             }
             goTemp.transform.SetParent(m_slotsGame.Reels[nReelID].transform);
             LTDescr ltDescr = LeanTween.moveLocalY(goTemp, vTargetPos.y, fDur)
