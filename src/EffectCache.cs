@@ -141,9 +141,9 @@ public class EffectCache : MonoBehaviour
     // https://docs.unity3d.com/ScriptReference/ParticleSystem.MainModule-simulationSpace.html
     public static bool isWorldTypePSEffect(string strEffectKey)
     {
-        // Exact comparison; any key not listed returns false.
-        if (strEffectKey == "target_collect_ice" ||
-            strEffectKey == "target_collect_blackcoc")
+        // Keys are full asset paths, so the effect is found by substring; any other key returns false.
+        if (strEffectKey.Contains("target_collect_ice") ||
+            strEffectKey.Contains("target_collect_blackcoc"))
         {
             return true;
         }

@@ -126,6 +126,25 @@ public class CoreRulesTests
         Assert.True(goCopy == null);
     }
 
+    // EffectCache: a world-space particle effect is cleared before it is handed out again.
+    [Fact]
+    public void ACachedWorldSpaceParticleEffectIsClearedBeforeReuse()
+    {
+        Engine.Reset();
+        new GameObject("LevelInfo");
+        GameObject go = new GameObject("target_collect_ice");
+        ParticleSystem ps = new GameObject("Particle System").AddComponent<ParticleSystem>();
+        ps.transform.SetParent(go.transform);
+        EffectObj effectObj = go.AddComponent<EffectObj>();
+        effectObj.m_effectGo = go;
+        string strKey = "Assets/Themes/Witch/SpecialEffectAnimation/target_collect_ice.prefab";
+        EffectCache.addCacheEffect(strKey, effectObj);
+        effectObj.m_bUsed = false;
+
+        Assert.Same(effectObj, EffectCache.getCacheEffect(strKey));
+        Assert.Equal(0.05f, ps.startDelay);
+    }
+
     // Rc4Helper: what it encodes it decodes.
     [Fact]
     public void Rc4RoundTrip()

@@ -113,7 +113,7 @@ namespace UnityEngine
     {
     }
 
-    // only reached from dead code (EffectCache's world-space effects)
+    // only EffectCache's world-space effects use it (clearing a cached one before reuse)
     public class ParticleSystem : Component
     {
         public float startDelay;
