@@ -80,10 +80,9 @@ namespace DalnoTo
         {
             m_wheelTransform = m_goWheel.transform;
 
-            // These are quaternion components, not Euler angles, and they are passed on as x and y
-            // Euler values below.
-            float fWheelRotateX = m_wheelTransform.rotation.x;
-            float fWheelRotateY = m_wheelTransform.rotation.y;
+            // The placed tilt on x and y, in Euler degrees, is kept when the start angle is set below.
+            float fWheelRotateX = m_wheelTransform.eulerAngles.x;
+            float fWheelRotateY = m_wheelTransform.eulerAngles.y;
             
             m_fWheelAngle0 = m_mapWheelSegItemStartAngles[m_enumLevelWheelType];
             int nWheelSegNum = m_mapWheelSegNums[m_enumLevelWheelType];
@@ -161,15 +160,15 @@ namespace DalnoTo
         public WheelBonusItem choiceWheelBonusValue()
         {
             float fBonusValue = 0;
-            // The float overload of Random.Range may return its upper bound, so a roll equal to
-            // the total matches no item and null is returned.
+            // The float overload of Random.Range may return its upper bound; a roll equal to the
+            // total still falls in the last item.
             float fProb = UnityEngine.Random.Range(0, m_fTotalProb);
         
             int m_listBonusItemsSize = m_listBonusItems.Count;
             for (int i = 0; i < m_listBonusItemsSize; i++)
             {
                 float m_fItemProb = m_listBonusItems[i].fProbability;
-                if (fProb < m_fItemProb)
+                if (fProb < m_fItemProb || i == m_listBonusItemsSize - 1)
                 {
                     float fAngleStart = m_listBonusItems[i].fAngleStart;
                     float fAngleEnd = m_listBonusItems[i].fAngleEnd;
