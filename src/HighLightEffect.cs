@@ -133,8 +133,8 @@ public class HighLightEffect : MonoBehaviour {
 
             // The value climbs to 1.5 in 0.5 s, but alpha is clamped at 1. The highlight stays
             // fully lit during the last third of the rise (about 0.17 s) and the same span on the
-            // way back.
-            LTDescr ltd = LeanTween.value(0, 1.5f, ftime)
+            // way back. It targets the first renderer's object, so StopAniFunc's cancel stops it.
+            LTDescr ltd = LeanTween.value(m_HighlightSpriteRender1.gameObject, 0, 1.5f, ftime)
                 .setLoopPingPong(1)
                 .setOnUpdate((float value) =>
                 {
