@@ -95,7 +95,7 @@ public class EffectCache : MonoBehaviour
         arrySR[2] = SRRight;
         foreach (var SR in arrySR)
         {
-            var sharedMat = SR.material;
+            var sharedMat = SR.sharedMaterial;
             // Each renderer gets a new Material carrying its own stencil value, so one door
             // instance's reference does not affect the others.
             var newMat = new Material(sharedMat);

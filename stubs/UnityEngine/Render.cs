@@ -100,6 +100,19 @@ namespace UnityEngine
                 m_bOwnMaterial = true;
             }
         }
+
+        // the material as it is, no copy made (a blank one if none)
+        public Material sharedMaterial
+        {
+            get
+            {
+                if (m_material == null)
+                {
+                    m_material = new Material();
+                }
+                return m_material;
+            }
+        }
     }
 
     public class SpriteRenderer : Renderer
