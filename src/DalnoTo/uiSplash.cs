@@ -1235,11 +1235,11 @@ namespace DalnoTo
                    enumLEVELTYPE.enumLevelType_Pixie;
 
 
-            // Comes after m_bAutoHideFlag has already been decided, so this change does not affect
-            // auto-hide for this show.
+            // Comes after m_bAutoHideFlag has been decided above, so the Pixie free-spin splash
+            // sets it itself: it always waits for a tap.
             if (nowSplashType == SplashType.FreeSpin && bPixieLevel)
             {
-                isWaitOn = false;
+                m_bAutoHideFlag = false;
             }
 
 
