@@ -2657,8 +2657,8 @@ namespace DalnoTo
             
             double fFreeSpinWinCoins = OldLevelCommonFunc.getFreeSpinTotalWin();
             OldLevelCommonFunc.addSpinCoin(fFreeSpinWinCoins);
-            // The win is cast to int before being subtracted, so any fractional part stays in the
-            // stored free-spin total.
+            // The stored total is a whole number (getFreeSpinTotalWin reads an int), so the cast
+            // back to int loses nothing and the total ends at 0.
             OldLevelCommonFunc.addFreeSpinTotalWin((int)(-fFreeSpinWinCoins));
             OldLevelCommonFunc.updateCoinCountInUi(fTime);
 
