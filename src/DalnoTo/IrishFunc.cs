@@ -377,7 +377,7 @@ namespace DalnoTo
                         fProfit = findSymbol.m_fRewards[HitCount - 1];
                         bMode = true;
                     }
-                    else if (four_lef || findSymbol.type == SymbolType.Irish4Leaf)
+                    else if (findSymbol.type == SymbolType.Irish4Leaf)
                     {
                         //四叶草元素
                         fProfit = findSymbol.m_fRewards[HitCount - 1];

@@ -199,9 +199,6 @@ namespace DalnoTo
                 for (int rowIndex = 0; rowIndex < game.RowCount; rowIndex++)
                 {
                     int nDeckKey = game.RowCount * reelIndex + rowIndex;
-                    // Cleared before the capability check so cells that cannot hold a marker never
-                    // keep a flag from an earlier deck.
-                    m_deckSymbolInfoFlags[nDeckKey] = false;
                     int nDeckValue = result[nDeckKey];
                     Symbol sym = game.GetSymbol(nDeckValue);
                     bool bHasSymbolInfoFlag = sym.m_bHasSymbolInfoFlag;
